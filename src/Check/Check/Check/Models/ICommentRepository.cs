@@ -1,0 +1,9 @@
+namespace Check.Models
+{
+    interface ICommentRepository
+    {
+        bool AddedPHPComment(PHP obj);
+        bool AddedJavaComment(Java obj);
+        bool AddedJavaScriptComment(JavaScript obj);
+    }
+}
