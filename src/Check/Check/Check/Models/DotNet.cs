@@ -1,0 +1,9 @@
+namespace Check.Models
+{
+    public class DotNet
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+    }
+}
