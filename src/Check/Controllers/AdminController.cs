@@ -64,7 +64,7 @@ namespace Check.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
-                fileName = "\\Content\\Video\\" + Path.GetFileName(file.FileName);
+                fileName = "/Content/Video/" + Path.GetFileName(file.FileName);
                 file.SaveAs(Server.MapPath(fileName));  
             }
             Java obj = new Java();
@@ -87,7 +87,7 @@ namespace Check.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
-                fileName = "\\Content\\Video\\" + Path.GetFileName(file.FileName);
+                fileName = "/Content/Video/" + Path.GetFileName(file.FileName);
                 file.SaveAs(Server.MapPath(fileName));
             }
             JavaScript obj = new JavaScript();
@@ -109,7 +109,7 @@ namespace Check.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
-                fileName = "\\Content\\Video\\" + Path.GetFileName(file.FileName);
+                fileName = "/Content/Video/" + Path.GetFileName(file.FileName);
                 file.SaveAs(Server.MapPath(fileName));  
             }
             PHP obj = new PHP();
@@ -219,7 +219,7 @@ namespace Check.Controllers
             var data = Db.Androids.First(it => it.Id == id);
             Db.Androids.Remove(data);
             Db.SaveChanges();
-            return RedirectToAction("ShowAndroid1");
+            return RedirectToAction("showAndroid1");
         }
         public ActionResult DeleteIphone(int id)
         {
