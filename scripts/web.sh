@@ -17,7 +17,9 @@ sql() { runuser -u postgres -- psql -p "$port" -tAc "$1"; }
 
 # Stop what an earlier run started, so a rebuilt site is loaded.
 for p in fastcgi nginx; do
-  if [ -f "$data/$p.pid" ]; then kill "$(cat "$data/$p.pid")" 2>/dev/null || true; rm -f "$data/$p.pid"; fi
+  pid=$(cat "$data/$p.pid" 2>/dev/null) || continue
+  grep -qa "$p" "/proc/$pid/cmdline" 2>/dev/null && kill "$pid"
+  rm -f "$data/$p.pid"
 done
 for i in $(seq 50); do
   (echo > /dev/tcp/127.0.0.1/9000) 2>/dev/null || (echo > /dev/tcp/127.0.0.1/8080) 2>/dev/null || break
