@@ -23,6 +23,8 @@ namespace BaseClass
         protected BarButtonItem btSave;
         protected BarButtonItem btCheck;
         protected BarButtonItem btUnCheck;
+        protected BarButtonItem btAddRow;
+        protected BarButtonItem btDelRow;
         protected BarButtonItem btPrint;
         protected BarButtonItem btnCheckReport;
         protected BarButtonItem btnImport;
@@ -72,6 +74,8 @@ namespace BaseClass
             this.btSave = NewItem("保存", delegate { if (SaveBill() == 0) bSaved = true; });
             this.btCheck = NewItem("审核", delegate { CheckBill(); });
             this.btUnCheck = NewItem("反审", delegate { UnCheckBill(); });
+            this.btAddRow = NewItem("增行", delegate { binSlaver.AddNew(); });
+            this.btDelRow = NewItem("删行", delegate { if (binSlaver.Current != null) binSlaver.RemoveCurrent(); });
             this.btPrint = NewItem("打印", delegate { SetPrintData(); });
             this.btnCheckReport = NewItem("盈亏表", delegate { ProfitReport(); });
             this.btnImport = NewItem("导入", delegate { ImportBill(); });
@@ -142,16 +146,15 @@ namespace BaseClass
 
         private BarButtonItem NewItem(string sCaption, ItemClickEventHandler handler)
         {
-            return NewItem(barManager1, bar1, sCaption, handler);
+            return NewItem(bar1, sCaption, handler);
         }
 
-        //工具栏按钮：加入 manager 和 bar，点击执行 handler
-        internal static BarButtonItem NewItem(BarManager manager, Bar bar, string sCaption, ItemClickEventHandler handler)
+        //工具栏按钮：加入 bar，点击执行 handler
+        internal static BarButtonItem NewItem(Bar bar, string sCaption, ItemClickEventHandler handler)
         {
             BarButtonItem item = new BarButtonItem();
             item.Caption = sCaption;
             item.ItemClick += handler;
-            manager.Items.Add(item);
             bar.AddItem(item);
             return item;
         }
@@ -213,6 +216,8 @@ namespace BaseClass
             bool bChecked = row != null && row.Row.Table.Columns.Contains("F_Flag")
                 && row["F_Flag"] != DBNull.Value && Convert.ToBoolean(row["F_Flag"]);
             btSave.Enabled = !bChecked;
+            btAddRow.Enabled = !bChecked;
+            btDelRow.Enabled = !bChecked;
             btCheck.Enabled = !bChecked;
             btUnCheck.Enabled = bChecked;
             gvBill.OptionsBehavior.Editable = !bChecked;
@@ -245,8 +250,6 @@ namespace BaseClass
 
         protected virtual void EditBill()
         {
-            if (gvBill.Columns.Count == 0)
-                gvBill.PopulateColumns();
             SetBillStatus();
         }
 

@@ -61,7 +61,7 @@ namespace BaseClass
             this.pcTitle.Size = new Size(768, 38);
             this.pcTitle.Controls.Add(this.ucDate);
             this.gcList.MainView = this.gvList;
-            this.gcList.DoubleClick += delegate { EditBill(); };
+            this.gvList.DoubleClick += delegate { EditBill(); };
             this.gvList.GridControl = this.gcList;
             this.gvList.OptionsBehavior.Editable = false;
             this.gvList.OptionsView.ShowGroupPanel = false;
@@ -76,7 +76,7 @@ namespace BaseClass
 
         private BarButtonItem NewItem(string sCaption, ItemClickEventHandler handler)
         {
-            return frmBill.NewItem(barManager1, bar1, sCaption, handler);
+            return frmBill.NewItem(bar1, sCaption, handler);
         }
 
         protected override void OnLoad(EventArgs e)
