@@ -173,6 +173,8 @@ insert into t_GoodsPrice values ('S001C1', '0001', 99, 40, 45), ('S001C2', '0001
   ('S001C2', '0002', 99, 40, 45);
 insert into t_StorageGoodsDetail values ('0001', '01', 'S001C1', 'Z1S', 5), ('0001', '01', 'S001C1', 'Z1M', 8),
   ('0001', '01', 'S001C2', 'Z1L', 3), ('0002', '02', 'S001C1', 'Z1M', 2);
+-- An audited stock-in of the load date: a stock-take can start in this month (frmSetCheck).
+insert into t_StockIn values ('0001JH0001', now(), '0001', '01', 1);
 insert into t_UserRight values ('admin', 'F11'), ('admin', 'F12'), ('admin', 'FCheckDataDel'), ('admin', 'FExportFile'),
   ('admin', 'FCheckFlag'), ('admin', 'FCheckUnChk'), ('admin', 'FCostPrice');
 insert into t_Parameter values ('FCheckNoStockInfo', 1);
