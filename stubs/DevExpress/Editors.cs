@@ -176,7 +176,21 @@ namespace DevExpress.XtraEditors
         protected virtual void OnEditValueChanged()
         {
             UpdateDisplay();
+            WriteBindings();
             EditValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        // Writes a new EditValue into the row its "EditValue" binding shows, at once and with no window, as
+        // Mono's Binding writes only on validation and only once the control is shown.
+        void WriteBindings()
+        {
+            foreach (Binding b in DataBindings)
+            {
+                BindingManagerBase manager = b.BindingManagerBase;
+                if (b.PropertyName != "EditValue" || manager == null || manager.Position < 0 || manager.Position >= manager.Count) continue;
+                PropertyDescriptor field = manager.GetItemProperties().Find(b.BindingMemberInfo.BindingField, true);
+                if (field != null) DataAccess.Write(field, manager.Current, editValue);
+            }
         }
 
         protected virtual void UpdateDisplay() { }

@@ -40,7 +40,9 @@ namespace DevExpress.XtraGrid
             Grid.KeyDown += (s, e) => { OnKeyDown(e); (mainView as GridView)?.RaiseKeyDown(e); };
             Grid.DoubleClick += (s, e) => { OnDoubleClick(e); (mainView as GridView)?.RaiseDoubleClick(e); };
             Grid.CurrentCellChanged += (s, e) => (mainView as GridView)?.OnGridCurrentCellChanged();
-            Grid.CellValueChanged += (s, e) => (mainView as GridView)?.OnGridCellValueChanged(e.RowIndex, e.ColumnIndex);
+            Grid.CellValueNeeded += (s, e) => e.Value = (mainView as GridView)?.GetRowCellValue(e.RowIndex, (GridColumn)Grid.Columns[e.ColumnIndex].Tag);
+            Grid.CellValuePushed += (s, e) => (mainView as GridView)?.OnGridCellValuePushed(e.RowIndex, e.ColumnIndex, e.Value);
+            Grid.ColumnHeaderMouseClick += (s, e) => (mainView as GridView)?.SortBy(e.ColumnIndex);
             Size = new Size(400, 200);
         }
 
@@ -76,7 +78,8 @@ namespace DevExpress.XtraGrid
         }
     }
 
-    // The DataGridView inside a GridControl; Enter moves to the next column when the view asks for it.
+    // The DataGridView inside a GridControl, in virtual mode: its cells read and write the view's rows (Mono's bound
+    // DataGridView neither writes edits back nor follows list changes). Enter moves to the next column when asked.
     internal class GridGrid : DataGridView
     {
         readonly GridControl owner;
@@ -88,6 +91,7 @@ namespace DevExpress.XtraGrid
             AutoGenerateColumns = false;
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;
+            VirtualMode = true;
             RowHeadersWidth = 24;
             BackgroundColor = SystemColors.Window;
         }
@@ -208,7 +212,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridView : BaseView
     {
         BindingSource list;
-        bool ownList, settingValue, syncing;
+        bool ownList, syncing;
         int focused = GridControl.InvalidRowHandle, initializing;
         GridColumn focusedColumn;
 
@@ -262,7 +266,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if (Columns.Count == 0) PopulateColumns();
             DataGridView dgv = Dgv;
-            if (dgv.DataSource != list) dgv.DataSource = list;
             BuildGridColumns();
             CheckFocus();
             UpdateSummary();
@@ -284,7 +287,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.PropertyDescriptorChanged
                 || e.ListChangedType == ListChangedType.PropertyDescriptorAdded)
                 if (Columns.Count == 0) PopulateColumns();
-            if (e.ListChangedType == ListChangedType.ItemAdded && OptionsNavigation.AutoFocusNewRow) FocusedRowHandle = e.NewIndex;
+            RefreshRows();
+            if (e.ListChangedType == ListChangedType.ItemAdded && (OptionsNavigation.AutoFocusNewRow || (list[e.NewIndex] as DataRowView)?.IsNew == true))
+                FocusedRowHandle = e.NewIndex;
             CheckFocus();
             UpdateSummary();
         }
@@ -315,6 +320,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     PropertyDescriptor pd = fields.Find(c.FieldName, true);
                     DataGridViewColumn dc = pd != null && pd.PropertyType == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                     dc.Tag = c;
+                    dc.ValueType = pd?.PropertyType;
+                    dc.SortMode = DataGridViewColumnSortMode.Programmatic;
                     dc.Name = c.FieldName;
                     c.DgvColumn = dc;
                     dgv.Columns.Add(dc);
@@ -322,6 +329,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 ApplyOptions();
             }
             finally { syncing = false; }
+            RefreshRows();
         }
 
         internal void ApplyColumn(GridColumn c)
@@ -376,7 +384,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int FocusedRowHandle
         {
-            get { return list == null || list.Count == 0 ? GridControl.InvalidRowHandle : list.Position; }
+            get { return list == null || list.Position < 0 || list.Position >= list.Count ? GridControl.InvalidRowHandle : list.Position; }
             set
             {
                 if (list == null || list.Count == 0) return;
@@ -419,11 +427,32 @@ namespace DevExpress.XtraGrid.Views.Grid
             CheckFocus();
         }
 
-        internal void OnGridCellValueChanged(int row, int col)
+        internal void OnGridCellValuePushed(int row, int col, object value)
         {
-            if (settingValue || syncing || row < 0 || col < 0) return;
             var c = Dgv.Columns[col].Tag as GridColumn;
-            if (c != null) CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, c, GetRowCellValue(row, c)));
+            PropertyDescriptor field = c == null || row >= RowCount ? null : Fields.Find(c.FieldName, true);
+            if (field == null) return;
+            DataAccess.Write(field, list[row], value);
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, c, GetRowCellValue(row, c)));
+            UpdateSummary();
+        }
+
+        internal void SortBy(int col)
+        {
+            var c = Dgv.Columns[col].Tag as GridColumn;
+            if (c == null || list == null || !list.SupportsSorting) return;
+            list.Sort = c.FieldName + (list.Sort == c.FieldName ? " DESC" : "");
+        }
+
+        void RefreshRows()
+        {
+            DataGridView dgv = Dgv;
+            if (dgv == null) return;
+            int rows = dgv.Columns.Count == 0 ? 0 : RowCount;
+            syncing = true;
+            try { if (dgv.RowCount != rows) dgv.RowCount = rows; }
+            finally { syncing = false; }
+            dgv.Invalidate();
         }
 
         internal void RaiseKeyDown(KeyEventArgs e) { KeyDown?.Invoke(this, e); }
@@ -459,9 +488,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             object row = RowObject(rowHandle);
             PropertyDescriptor pd = row == null ? null : Fields.Find(fieldName, true);
             if (pd == null) return;
-            settingValue = true;
-            try { pd.SetValue(row, value ?? DBNull.Value); }
-            finally { settingValue = false; }
+            pd.SetValue(row, value ?? DBNull.Value);
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
             UpdateSummary();
         }

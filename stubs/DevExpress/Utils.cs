@@ -105,6 +105,18 @@ namespace DevExpress.Utils
             return PropertyDescriptorCollection.Empty;
         }
 
+        // Writes a value typed or bound in a control into a row's field; "" means DBNull in a non-text field, and a
+        // value the field can't take is left out, as a bound control leaves it.
+        public static void Write(PropertyDescriptor field, object row, object value)
+        {
+            if (value == null || value is string && ((string)value).Length == 0 && field.PropertyType != typeof(string)) value = DBNull.Value;
+            if (field.IsReadOnly || Same(field.GetValue(row), value)) return;
+            try { field.SetValue(row, value); }
+            catch (FormatException) { }
+            catch (ArgumentException) { }
+            catch (InvalidCastException) { }
+        }
+
         public static bool Same(object a, object b)
         {
             if (Equals(a, b)) return true;
