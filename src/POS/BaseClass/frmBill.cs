@@ -288,7 +288,8 @@ namespace BaseClass
 
         protected virtual void FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
         {
-            binSlaver.EndEdit();
+            if (binSlaver.Position < binSlaver.Count) //Mono：换数据源时 Position 尚未更新
+                binSlaver.EndEdit();
         }
 
         //打印：主表、明细表按表名交打印类
