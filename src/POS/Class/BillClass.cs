@@ -81,11 +81,11 @@ namespace POS.Class
             return row;
         }
 
-        //表格里新加而未录货品的空行
+        //表格里还没录货品的空行（新单的第一行等）
         private static DataRowView BlankRow(DataTable dt)
         {
             foreach (DataRowView drv in dt.DefaultView)
-                if (drv.IsNew && drv.Row["F_GoodsNum"] == DBNull.Value)
+                if (drv.Row["F_GoodsNum"] == DBNull.Value)
                     return drv;
             return null;
         }
