@@ -259,6 +259,7 @@ namespace DevExpress.XtraEditors
             var buttons = (base.Properties as RepositoryItemButtonEdit)?.Buttons;
             if (HasPopup && buttons != null && buttons.Count > 0) Controls[1].Text = buttons[0].Glyph;
             Box.ReadOnly = Properties.ReadOnly || TextLocked;
+            Box.BackColor = Properties.ReadOnly ? SystemColors.Control : SystemColors.Window;
             if (typing) return;
             Pushing = true;
             try { Box.Text = FormatEditValue(EditValue); } finally { Pushing = false; }
@@ -276,6 +277,7 @@ namespace DevExpress.XtraEditors
             ClosePopup();
             Control content = CreatePopup();
             if (content == null) return;
+            content.Font = Font;
             content.Width = Math.Max(content.Width, Width);
             popup = new ToolStripDropDown { AutoSize = false, Padding = Padding.Empty, Size = content.Size };
             popup.Items.Add(new ToolStripControlHost(content) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty, Size = content.Size });
@@ -329,7 +331,8 @@ namespace DevExpress.XtraEditors
 
         protected override Control CreatePopup()
         {
-            var cal = new MonthCalendar { MaxSelectionCount = 1 };
+            var cal = new MonthCalendar { MaxSelectionCount = 1, Font = Font };
+            cal.Size = cal.SingleMonthSize;
             object v = EditValue;
             if (v is DateTime) cal.SetDate((DateTime)v);
             cal.DateSelected += (s, e) => Choose(e.Start.Date + (v is DateTime ? ((DateTime)v).TimeOfDay : TimeSpan.Zero));
@@ -346,7 +349,8 @@ namespace DevExpress.XtraEditors
 
         protected override Control CreatePopup()
         {
-            var list = new ListBox { IntegralHeight = false, Height = Math.Min(8, Math.Max(1, Properties.Items.Count)) * 16 + 4 };
+            var list = new ListBox { IntegralHeight = false, Font = Font };
+            list.Height = Math.Min(8, Math.Max(1, Properties.Items.Count)) * (Font.Height + 4) + 6;
             foreach (object item in Properties.Items) list.Items.Add(item);
             list.SelectedItem = EditValue;
             list.Click += (s, e) => { if (list.SelectedItem != null) Choose(list.SelectedItem); };
@@ -373,14 +377,14 @@ namespace DevExpress.XtraEditors
             List<LookUpColumnInfo> cols = p.Columns.Where(c => c.Visible && fields.Find(c.FieldName, true) != null).ToList();
             if (cols.Count == 0 && fields.Find(p.DisplayMember, true) != null) cols.Add(new LookUpColumnInfo(p.DisplayMember));
             if (vf == null || cols.Count == 0) return null;
-            int width = p.PopupWidth > 0 ? p.PopupWidth : Width, total = Math.Max(1, cols.Sum(c => c.Width));
+            int width = Math.Max(Width, p.PopupWidth), total = Math.Max(1, cols.Sum(c => c.Width)), rowHeight = Font.Height + 8;
             var lv = new ListView
             {
                 View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, GridLines = p.ShowLines,
                 HeaderStyle = p.ShowHeader ? ColumnHeaderStyle.Nonclickable : ColumnHeaderStyle.None,
-                Size = new Size(width, Math.Min(10, Math.Max(1, rows.Count)) * 18 + (p.ShowHeader ? 24 : 6))
+                Size = new Size(width, (Math.Min(10, Math.Max(1, rows.Count)) + (p.ShowHeader ? 1 : 0)) * rowHeight + 8)
             };
-            foreach (LookUpColumnInfo c in cols) lv.Columns.Add(c.Caption, (width - 6) * c.Width / total);
+            foreach (LookUpColumnInfo c in cols) lv.Columns.Add(c.Caption, (width - SystemInformation.VerticalScrollBarWidth - 6) * c.Width / total);
             foreach (object row in rows)
             {
                 var item = new ListViewItem(cols.Select(c => Convert.ToString(fields.Find(c.FieldName, true).GetValue(row))).ToArray());

@@ -359,7 +359,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (dgv == null) return;
             int i = 0;
             foreach (GridColumn c in VisibleColumns.Concat(Columns.Where(c => !c.Visible)))
-                if (c.DgvColumn != null && c.DgvColumn.DataGridView == dgv) c.DgvColumn.DisplayIndex = i++;
+            {
+                if (c.DgvColumn == null || c.DgvColumn.DataGridView != dgv) continue;
+                if (c.DgvColumn.DisplayIndex != i) c.DgvColumn.DisplayIndex = i;
+                i++;
+            }
         }
 
         void ApplyOptions()
