@@ -88,6 +88,21 @@ namespace POS
                     col.Caption = text;
         }
 
+        //列表对话框：标题、铺满的表格、底部按钮（bOK：确定/取消，双击行即确定；否则关闭）；上方栏在其后加入
+        public static GridView GridForm(Form frm, string text, int width, int height, GridControl gc, bool bOK)
+        {
+            Init(frm, text, width, height);
+            GridView gv = Grid(frm, gc);
+            if (bOK)
+            {
+                Bar(frm, DockStyle.Bottom, Button("sbCancel", "取消", DialogResult.Cancel), Button("sbOK", "确定", DialogResult.OK));
+                gv.DoubleClick += delegate { if (gv.RowCount > 0) frm.DialogResult = DialogResult.OK; };
+            }
+            else
+                Bar(frm, DockStyle.Bottom, Button("sbClose", "关闭", DialogResult.Cancel));
+            return gv;
+        }
+
         //停靠在上或下的一栏控件
         public static FlowLayoutPanel Bar(Form frm, DockStyle dock, params Control[] controls)
         {

@@ -13,9 +13,7 @@ namespace POS
 
         public frmCheckNoData()
         {
-            DialogKit.Init(this, "以下货品没有库存资料，不能审核", 640, 360);
-            DialogKit.Grid(this, gcMain);
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbClose", "关闭", DialogResult.Cancel));
+            DialogKit.GridForm(this, "以下货品没有库存资料，不能审核", 640, 360, gcMain, false);
         }
 
         protected override void OnLoad(EventArgs e)

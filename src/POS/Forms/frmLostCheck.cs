@@ -18,13 +18,10 @@ namespace POS
 
         public frmLostCheck()
         {
-            DialogKit.Init(this, "漏盘", 760, 420);
-            gvReport = DialogKit.Grid(this, gcReport);
+            gvReport = DialogKit.GridForm(this, "漏盘", 760, 420, gcReport, true);
             lupStorage.Name = "lupStorage";
             lupStorage.Size = new System.Drawing.Size(150, 21);
             DialogKit.Bar(this, DockStyle.Top, DialogKit.Label("盘点仓:"), lupStorage);
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbCancel", "取消", DialogResult.Cancel),
-                DialogKit.Button("sbOK", "确定", DialogResult.OK));
         }
 
         protected override void OnLoad(EventArgs e)

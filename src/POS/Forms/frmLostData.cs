@@ -11,9 +11,7 @@ namespace POS
 
         public frmLostData()
         {
-            DialogKit.Init(this, "以下条码没有对应的货品", 420, 360);
-            DialogKit.Grid(this, gcMain);
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbClose", "关闭", DialogResult.Cancel));
+            DialogKit.GridForm(this, "以下条码没有对应的货品", 420, 360, gcMain, false);
         }
 
         protected override void OnLoad(EventArgs e)

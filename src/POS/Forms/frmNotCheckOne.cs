@@ -11,9 +11,7 @@ namespace POS
 
         public frmNotCheckOne(DataSet ds)
         {
-            DialogKit.Init(this, "未审核单据", 480, 320);
-            DialogKit.Grid(this, gcMain);
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbClose", "关闭", DialogResult.Cancel));
+            DialogKit.GridForm(this, "未审核单据", 480, 320, gcMain, false);
             DialogKit.Show(gcMain, ds.Tables[0].DefaultView);
         }
     }

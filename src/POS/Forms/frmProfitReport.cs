@@ -15,10 +15,8 @@ namespace POS
 
         public frmProfitReport()
         {
-            DialogKit.Init(this, "盈亏表", 760, 420);
-            gvReport = DialogKit.Grid(this, gcReport);
+            gvReport = DialogKit.GridForm(this, "盈亏表", 760, 420, gcReport, false);
             gvReport.OptionsView.ShowFooter = true;
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbClose", "关闭", DialogResult.Cancel));
         }
 
         protected override void OnLoad(EventArgs e)

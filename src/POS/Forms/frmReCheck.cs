@@ -14,10 +14,7 @@ namespace POS
 
         public frmReCheck()
         {
-            DialogKit.Init(this, "复盘", 760, 420);
-            gvReport = DialogKit.Grid(this, gcReport);
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbCancel", "取消", DialogResult.Cancel),
-                DialogKit.Button("sbOK", "确定", DialogResult.OK));
+            gvReport = DialogKit.GridForm(this, "复盘", 760, 420, gcReport, true);
         }
 
         protected override void OnLoad(EventArgs e)

@@ -14,12 +14,8 @@ namespace POS
 
         public frmSelLockData()
         {
-            DialogKit.Init(this, "选取资料", 420, 360);
-            gvCheckData = DialogKit.Grid(this, gcCheckData);
+            gvCheckData = DialogKit.GridForm(this, "选取资料", 420, 360, gcCheckData, true);
             gvCheckData.OptionsSelection.MultiSelect = true;
-            gvCheckData.DoubleClick += delegate { if (gvCheckData.RowCount > 0) DialogResult = DialogResult.OK; };
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbCancel", "取消", DialogResult.Cancel),
-                DialogKit.Button("sbOK", "确定", DialogResult.OK));
         }
 
         protected override void OnLoad(EventArgs e)

@@ -15,11 +15,7 @@ namespace POS
 
         public frmSelSize()
         {
-            DialogKit.Init(this, "选择尺码", 360, 320);
-            gvSize = DialogKit.Grid(this, gcSize);
-            gvSize.DoubleClick += delegate { if (gvSize.RowCount > 0) DialogResult = DialogResult.OK; };
-            DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbCancel", "取消", DialogResult.Cancel),
-                DialogKit.Button("sbOK", "确定", DialogResult.OK));
+            gvSize = DialogKit.GridForm(this, "选择尺码", 360, 320, gcSize, true);
         }
 
         //不显示窗体也可用 gvSize 查找尺码
