@@ -20,6 +20,8 @@ namespace POS
         private LookUpEdit lupStorage = new LookUpEdit();
         private GridControl gcCheck = new GridControl();
         private GridView gvCheck;
+        private SimpleButton sbGen = DialogKit.Button("sbGen", "生成盘点单", DialogResult.None);
+        private SimpleButton sbInput = DialogKit.Button("sbInput", "漏盘录入", DialogResult.None);
 
         public frmComCheck()
         {
@@ -30,8 +32,6 @@ namespace POS
             lupStorage.Name = "lupStorage";
             lupShop.Size = lupStorage.Size = new System.Drawing.Size(150, 21);
             DialogKit.Bar(this, DockStyle.Top, DialogKit.Label("店铺:"), lupShop, DialogKit.Label("仓库:"), lupStorage);
-            SimpleButton sbGen = DialogKit.Button("sbGen", "生成盘点单", DialogResult.None);
-            SimpleButton sbInput = DialogKit.Button("sbInput", "漏盘录入", DialogResult.None);
             sbGen.Click += delegate { GenCheck(); };
             sbInput.Click += delegate { InputLost(); };
             DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbCancel", "取消", DialogResult.Cancel), sbGen, sbInput);

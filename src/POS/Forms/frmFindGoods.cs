@@ -19,6 +19,7 @@ namespace POS
         public bool bLookGoods = false;     //二维录入选回本行原来的货品时为 true，已录的尺码数量保留
         private GridControl gcGoods = new GridControl();
         private GridView gvGoods;
+        private SimpleButton sbOK = DialogKit.Button("sbOK", "确定", DialogResult.None);
 
         public frmFindGoods()
         {
@@ -26,7 +27,6 @@ namespace POS
             gvGoods = DialogKit.Grid(this, gcGoods);
             gcGoods.DataSource = binSource;
             gvGoods.DoubleClick += delegate { Choose(); };
-            SimpleButton sbOK = DialogKit.Button("sbOK", "确定", DialogResult.None);
             sbOK.Click += delegate { Choose(); };
             DialogKit.Bar(this, DockStyle.Bottom, DialogKit.Button("sbCancel", "取消", DialogResult.Cancel), sbOK);
         }
