@@ -36,7 +36,7 @@ namespace POS
             Directory.CreateDirectory(SysVar.sPath);
             Base b = new Base();
             foreach (string sTable in new string[] { "t_Style", "t_Brand", "t_TypeParent", "t_TypeGroup", "t_Color", "t_Type", "t_Shop" })
-                b.GetDs("select * from " + sTable).WriteXml(SysVar.sPath + "\\" + sTable + ".xml", XmlWriteMode.WriteSchema);
+                b.GetDs("select * from " + sTable).WriteXml(new Uri(SysVar.sPath + "\\" + sTable + ".xml").LocalPath, XmlWriteMode.WriteSchema); // 同 ReadXml 按 URI 解析的文件名
         }
 
         public static Form CreateScreen(string sName)
