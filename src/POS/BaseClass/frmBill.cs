@@ -99,7 +99,7 @@ namespace BaseClass
             this.binMaster = new BindingSource(this.components);
             this.binSlaver = new BindingSource(this.components);
 
-            this.LbTitle.Font = new Font("宋体", 15F, FontStyle.Bold);
+            this.LbTitle.Font = new Font(Control.DefaultFont.FontFamily, 12F, FontStyle.Bold);
             this.LbTitle.Location = new Point(12, 10);
             this.LbTitle.Size = new Size(170, 24);
             this.lab2.AutoSize = true;
@@ -121,8 +121,8 @@ namespace BaseClass
             this.lbBarCode.Text = "条码:";
             this.txtBarCode.Location = new Point(52, 4);
             this.txtBarCode.Size = new Size(130, 21);
-            this.spGoods.Location = new Point(188, 3);
-            this.spGoods.Size = new Size(75, 23);
+            this.spGoods.Location = new Point(188, 2);
+            this.spGoods.Size = new Size(75, 25);
             this.spGoods.Text = "选择货品";
             this.panelControl2.Location = new Point(0, 438);
             this.panelControl2.Size = new Size(772, 29);
@@ -171,7 +171,25 @@ namespace BaseClass
                 NewBill();
             else
                 EditBill();
+            SetCaptions(gvBill);
             base.OnLoad(e);
+        }
+
+        //列标题：字段名对应的中文
+        private const string sCaptions = "aid=序号;F_Order=序号;F_Tag=类别;F_BillNum=单号;F_BillDate=日期;F_ShopNum=店铺编号;F_ShopName=店铺;"
+            + "F_StorageName=仓库;F_GoodsNum=货号;F_GoodsName=品名;F_BrandName=品牌;F_TypeGroup=大类;F_TypeName=小类;F_StyleName=款式;"
+            + "F_ColorName=颜色;F_UnitName=单位;F_SizeNum=尺码编号;F_SizeName=尺码;F_SizeGroupNum=尺码组;F_Price=单价;F_SellPrice=单价;"
+            + "F_CostPrice=成本价;F_StockPrice=进价;F_ComputerQty=账面数;F_CheckQty=实盘数;F_OddQty=盈亏数;F_Money=盈亏金额;"
+            + "F_Qty=数量;F_Total=合计;F_SellMoney=金额;F_Remark=备注";
+
+        internal static void SetCaptions(GridView gv)
+        {
+            foreach (string sPair in sCaptions.Split(';'))
+            {
+                string[] s = sPair.Split('=');
+                if (gv.Columns.ColumnByFieldName(s[0]) != null)
+                    gv.Columns.ColumnByFieldName(s[0]).Caption = s[1];
+            }
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

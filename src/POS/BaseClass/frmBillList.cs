@@ -85,6 +85,7 @@ namespace BaseClass
             pcTitle.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             gcList.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             Retrieve(ucDate.dtStart, ucDate.dtEnd);
+            frmBill.SetCaptions(gvList);
             base.OnLoad(e);
         }
 
