@@ -133,7 +133,6 @@ namespace BaseClass
             this.gvBill.GridControl = this.gcBill;
             this.gvBill.OptionsView.ShowGroupPanel = false;
             this.gvBill.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this.gvBill_CellValueChanged);
-            this.gvBill.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.FocusedRowChanged);
 
             this.ClientSize = new Size(792, 489);
             this.Controls.Add(this.gcBill);
@@ -173,6 +172,9 @@ namespace BaseClass
                 EditBill();
             SetCaptions(gvBill);
             base.OnLoad(e);
+            //子类 Load 之后才通知焦点行变化，先通知一次当前行
+            gvBill.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.FocusedRowChanged);
+            FocusedRowChanged(null, null);
         }
 
         //列标题：字段名对应的中文
