@@ -98,5 +98,39 @@ namespace POS.Tests
             Assert.Equal("真的要反审核本单吗？|单据反审核成功！", Click("btUnCheck", DialogResult.Yes, DialogResult.OK));
             Assert.Equal("0 ", Db.Scalar("select concat_ws(' ', F_Flag, F_Checker) from t_Check where F_BillNum = '" + bill + "'"));
         }
+
+        /// <summary>Types the value into the grid cell (posted: it may open a dialog).</summary>
+        private Task Type(int row, string field, object value)
+        {
+            GridView gv = Grid;
+            return Ui.Post(() => { gv.FocusedRowHandle = row; gv.SetRowCellValue(row, field, value); });
+        }
+
+        [Fact]
+        public void StyleAndSizeGiveTheBookQuantityAndTheCountGivesOddQuantityAndMoney()
+        {
+            Storage("01");
+            Task t = Type(0, "F_StyleName", "S001");
+            Ui.Wait(Ui.Click(Ui.WaitForm(f => f is frmFindGoods), "sbOK"));
+            Ui.Wait(t);
+            Ui.Wait(Type(0, "F_SizeName", "M"));
+            Assert.Equal(new[] { "S001C1 M 8 0 -8 -792.00" }, Rows());
+            Ui.Wait(Type(0, "F_CheckQty", 6));
+            Assert.Equal(new[] { "S001C1 M 8 6 -2 -198.00" }, Rows());
+            Ui.Run(() => ((BindingSource)Ui.Field(frm, "binSlaver")).AddNew());
+            t = Type(1, "F_StyleName", "S001");
+            Form find = Ui.WaitForm(f => f is frmFindGoods);
+            Ui.Run(() => ((BindingSource)((frmFindGoods)find).binSource).Position = 1);
+            Ui.Wait(Ui.Click(find, "sbOK"));
+            Ui.Wait(t);
+            t = Type(1, "F_SizeName", "XL");
+            frmSelSize size = (frmSelSize)Ui.WaitForm(f => f is frmSelSize);
+            Assert.Equal("S 0 M 0 L 3", Ui.Run(() => string.Join(" ", Enumerable.Range(0, size.gvSize.RowCount)
+                .Select(i => size.gvSize.GetRowCellValue(i, "F_SizeName") + " " + size.gvSize.GetRowCellValue(i, "F_Num")))));
+            Ui.Run(() => size.gvSize.FocusedRowHandle = 2);
+            Ui.Answer(f => f == size, DialogResult.OK);
+            Ui.Wait(t);
+            Assert.Equal("S001C2 L 3 0 -3 -297.00", Rows()[1]);
+        }
     }
 }

@@ -578,6 +578,7 @@ namespace POS
                     row.EndEdit();
                 }
             }
+            row["F_CheckQty"] = row["F_CheckQty"];
             frmSize.Dispose();
             return 1;
         }
