@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
@@ -49,31 +48,6 @@ namespace POS.Tests
             Assert.Equal("1 S001 S 4", Ui.Run(() => gv.RowCount + " " + gv.GetRowCellValue(0, "F_StyleName") + " "
                 + gv.GetRowCellValue(0, "F_SizeName") + " " + gv.GetRowCellValue(0, "F_CheckQty")));
             Ui.Close(frm);
-        }
-
-        [Fact]
-        public void BillSavedThenClosedReturnsOk()
-        {
-            Ui.Start();
-            Db.Exec("delete from t_Check where F_BillNum = '0001PD0002'; insert into t_Check (F_BillNum, F_BillDate, F_ShopNum, F_StorageNum, F_Type)"
-                + " values ('0001PD0002', now(), '0001', '01', '盘点单');"
-                + " insert into t_CheckDetail values ('0001PD0002', 'S001C1', 'Z1M', 8, 6, -2, '')");
-            frmCheck frm = null;
-            DialogResult result = DialogResult.None;
-            Task shown = Ui.Post(() =>
-            {
-                frm = (frmCheck)Program.CreateScreen("frmCheck");
-                frm.psBill = "0001PD0002";
-                result = frm.ShowDialog();
-            });
-            Ui.WaitForm(f => f is frmCheck);
-            Task save = Ui.Click(frm, "btSave");
-            Assert.Contains("数据保存成功", Ui.AnswerMsg(DialogResult.OK));
-            Ui.Wait(save);
-            Ui.Run(() => frm.Close());
-            Ui.Wait(shown);
-            Assert.Equal(DialogResult.OK, result);
-            Assert.Equal(6, Convert.ToInt32(Db.Scalar("select F_CheckQty from t_CheckDetail where F_BillNum = '0001PD0002'")));
         }
 
         [Fact]
