@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -14,11 +13,8 @@ namespace BaseClass
     /// 单据窗体基类：工具栏（新单、保存、审核、反审、打印、盈亏表、导入、关闭），
     /// 表头 panelControl1，明细表格 gcBill（binSlaver），表尾条码录入 panelControl2。
     /// </summary>
-    public class frmBill : Form
+    public class frmBill : frmBase
     {
-        private IContainer components;
-        private BarManager barManager1;
-        private Bar bar1;
         protected BarButtonItem btNew;
         protected BarButtonItem btSave;
         protected BarButtonItem btCheck;
@@ -58,18 +54,8 @@ namespace BaseClass
             InitializeComponent();
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.barManager1 = new BarManager(this.components);
-            this.bar1 = new Bar(this.barManager1, "工具栏");
             this.btNew = NewItem("新单", delegate { NewBill(); });
             this.btSave = NewItem("保存", delegate { if (SaveBill() == 0) bSaved = true; });
             this.btCheck = NewItem("审核", delegate { CheckBill(); });
@@ -96,8 +82,8 @@ namespace BaseClass
             this.spGoods = new SimpleButton();
             this.gcBill = new GridControl();
             this.gvBill = new GridView();
-            this.binMaster = new BindingSource(this.components);
-            this.binSlaver = new BindingSource(this.components);
+            this.binMaster = new BindingSource();
+            this.binSlaver = new BindingSource();
 
             this.LbTitle.Font = new Font(Control.DefaultFont.FontFamily, 12F, FontStyle.Bold);
             this.LbTitle.Location = new Point(12, 10);
@@ -138,24 +124,6 @@ namespace BaseClass
             this.Controls.Add(this.gcBill);
             this.Controls.Add(this.panelControl1);
             this.Controls.Add(this.panelControl2);
-            this.barManager1.Form = this;
-            this.KeyPreview = true;
-            this.StartPosition = FormStartPosition.CenterScreen;
-        }
-
-        private BarButtonItem NewItem(string sCaption, ItemClickEventHandler handler)
-        {
-            return NewItem(bar1, sCaption, handler);
-        }
-
-        //工具栏按钮：加入 bar，点击执行 handler
-        internal static BarButtonItem NewItem(Bar bar, string sCaption, ItemClickEventHandler handler)
-        {
-            BarButtonItem item = new BarButtonItem();
-            item.Caption = sCaption;
-            item.ItemClick += handler;
-            bar.AddItem(item);
-            return item;
         }
 
         protected override void OnLoad(EventArgs e)

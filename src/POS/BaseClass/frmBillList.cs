@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -12,11 +11,8 @@ namespace BaseClass
     /// <summary>
     /// 单据列表窗体基类：工具栏（新增、修改、删除、刷新、关闭），标题栏 pcTitle 带日期范围 ucDate，单据表格 gcList。
     /// </summary>
-    public class frmBillList : Form
+    public class frmBillList : frmBase
     {
-        private IContainer components;
-        private BarManager barManager1;
-        private Bar bar1;
         protected BarButtonItem btNew;
         protected BarButtonItem btEdit;
         protected BarButtonItem btDel;
@@ -34,18 +30,8 @@ namespace BaseClass
             InitializeComponent();
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.barManager1 = new BarManager(this.components);
-            this.bar1 = new Bar(this.barManager1, "工具栏");
             this.btNew = NewItem("新增", delegate { NewBill(); });
             this.btEdit = NewItem("修改", delegate { EditBill(); });
             this.btDel = NewItem("删除", delegate { DelBill(); });
@@ -69,14 +55,6 @@ namespace BaseClass
             this.ClientSize = new Size(768, 505);
             this.Controls.Add(this.gcList);
             this.Controls.Add(this.pcTitle);
-            this.barManager1.Form = this;
-            this.KeyPreview = true;
-            this.StartPosition = FormStartPosition.CenterScreen;
-        }
-
-        private BarButtonItem NewItem(string sCaption, ItemClickEventHandler handler)
-        {
-            return frmBill.NewItem(bar1, sCaption, handler);
         }
 
         protected override void OnLoad(EventArgs e)
