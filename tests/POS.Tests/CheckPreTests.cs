@@ -109,7 +109,9 @@ namespace POS.Tests
             Assert.Equal("28,29,30,", captions());
             Ui.Run(() => gv.FocusedRowHandle = s001);
             Assert.Equal("S,M,L,", captions());
-            Assert.False(Ui.Run(() => gv.Columns["F_SizeGroupNum"].Visible || ((CheckEdit)Ui.Field(frm, "ckBrand")).Enabled));
+            Assert.Equal("仓库 货品编码 品牌 款式 颜色 合计", Ui.Run(() => string.Join(" ", gv.Columns.Where(c => c.Visible && !c.FieldName.StartsWith("F_Size")
+                && !Enumerable.Range(1, 30).Any(i => c.FieldName == "F" + i)).Select(c => c.Caption))));
+            Assert.False(Ui.Run(() => ((CheckEdit)Ui.Field(frm, "ckBrand")).Enabled));
         }
 
         [Fact]

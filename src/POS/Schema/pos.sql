@@ -127,7 +127,7 @@ end//
 
 -- The shop's stock per storage and goods, one column per size (F1..F30).
 create procedure sp_TwoStore(pShopNum varchar(20))
-select a.F_StorageNum, d.F_StorageName, a.F_GoodsNum, g.F_GoodsName, g.F_BrandName, g.F_StyleName, g.F_ColorName, g.F_SizeGroupNum,
+select a.F_StorageNum, d.F_StorageName, a.F_GoodsNum, g.F_BrandName, g.F_StyleName, g.F_ColorName, g.F_SizeGroupNum,
   sum(if(s.F_Pos=1,a.F_Num,null)) F1, sum(if(s.F_Pos=2,a.F_Num,null)) F2, sum(if(s.F_Pos=3,a.F_Num,null)) F3, sum(if(s.F_Pos=4,a.F_Num,null)) F4, sum(if(s.F_Pos=5,a.F_Num,null)) F5,
   sum(if(s.F_Pos=6,a.F_Num,null)) F6, sum(if(s.F_Pos=7,a.F_Num,null)) F7, sum(if(s.F_Pos=8,a.F_Num,null)) F8, sum(if(s.F_Pos=9,a.F_Num,null)) F9, sum(if(s.F_Pos=10,a.F_Num,null)) F10,
   sum(if(s.F_Pos=11,a.F_Num,null)) F11, sum(if(s.F_Pos=12,a.F_Num,null)) F12, sum(if(s.F_Pos=13,a.F_Num,null)) F13, sum(if(s.F_Pos=14,a.F_Num,null)) F14, sum(if(s.F_Pos=15,a.F_Num,null)) F15,
@@ -138,7 +138,7 @@ select a.F_StorageNum, d.F_StorageName, a.F_GoodsNum, g.F_GoodsName, g.F_BrandNa
 from t_StorageGoodsDetail a inner join v_tGoods g on a.F_GoodsNum = g.F_GoodsNum
   inner join t_StorageName d on a.F_StorageNum = d.F_StorageNum inner join v_Size s on a.F_SizeNum = s.F_SizeNum
 where a.F_ShopNum = pShopNum
-group by a.F_StorageNum, d.F_StorageName, a.F_GoodsNum, g.F_GoodsName, g.F_BrandName, g.F_StyleName, g.F_ColorName, g.F_SizeGroupNum
+group by a.F_StorageNum, d.F_StorageName, a.F_GoodsNum, g.F_BrandName, g.F_StyleName, g.F_ColorName, g.F_SizeGroupNum
 order by a.F_StorageNum, a.F_GoodsNum//
 
 -- The size names of each size group in the columns F1..F30.
