@@ -100,5 +100,124 @@ namespace POS.Tests
             Assert.Equal(1L, Db.Scalar("select count(*) from t_CheckInput"));
             Ui.Close(frm);
         }
+
+        private static T F<T>(Form frm, string name) { return (T)Ui.Field(frm, name); }
+
+        private static string Save(Form frm)
+        {
+            Task save = Ui.Click(frm, "btSave");
+            string msg = Ui.AnswerMsg(DialogResult.OK);
+            Ui.Wait(save);
+            return msg;
+        }
+
+        [Fact]
+        public void NewBillTakesRowsByBarcodePickerStyleAndSizeAndSavesAsPI()
+        {
+            Form frm = Ui.Open("frmCheckInput");
+            GridView gv = F<GridView>(frm, "gvBill");
+            LookUpEdit storage = F<LookUpEdit>(frm, "lupStorage");
+            Assert.Equal("0001 1 " + DateTime.Today.ToShortDateString() + " 1", Ui.Run(() => F<LookUpEdit>(frm, "lupShop").EditValue + " "
+                + F<ComboBoxEdit>(frm, "cbFlag").EditValue + " " + F<DateEdit>(frm, "deDate").DateTime.ToShortDateString() + " " + ((DataView)storage.Properties.DataSource).Count));
+            Ui.Run(() => storage.EditValue = "01");
+
+            TextEdit barcode = F<TextEdit>(frm, "txtBarCode");
+            foreach (string code in new[] { "6900000000018", "6900000000018", "6900000000025" })
+            {
+                Ui.Run(() => barcode.Text = code);
+                Ui.Wait(Key(barcode, Keys.Enter));
+            }
+            Assert.Equal("S001C1 S 2 99.00|S001C1 M 1 99.00", Rows(gv, "F_GoodsNum", "F_SizeName", "F_Qty", "F_Price"));
+
+            Task pick = Ui.Click(frm, "spGoods");
+            Form goods = Ui.WaitForm(f => f is frmGoods);
+            Ui.Run(() => { GridView g = F<GridView>(goods, "gvGoods"); g.FocusedRowHandle = g.LocateByValue(0, g.Columns["F_Entry"], "6900000000063"); });
+            Ui.Answer(f => f == goods, DialogResult.OK);
+            Ui.Wait(pick);
+
+            Ui.Wait(Ui.Click(frm, "btAddRow"));
+            Task style = Ui.Post(() => gv.SetRowCellValue(gv.FocusedRowHandle, "F_StyleName", "S00"));
+            Form find = Ui.WaitForm(f => f is frmFindGoods);
+            Ui.Run(() => { F<BindingSource>(find, "binSource").Position = 1; F<SimpleButton>(find, "sbOK").PerformClick(); });
+            Ui.Wait(style);
+            Task size = Ui.Post(() => gv.SetRowCellValue(gv.FocusedRowHandle, "F_SizeName", "X"));
+            Form sizes = Ui.WaitForm(f => f is frmSelSize);
+            Ui.Run(() => ((frmSelSize)sizes).gvSize.FocusedRowHandle = 2);
+            Ui.Answer(f => f == sizes, DialogResult.OK);
+            Ui.Wait(size);
+            Assert.Equal("Z1L", Ui.Run(() => gv.GetRowCellValue(gv.FocusedRowHandle, "F_SizeNum")));
+            Ui.Run(() => { gv.SetRowCellValue(gv.FocusedRowHandle, "F_SizeName", "M"); gv.SetRowCellValue(gv.FocusedRowHandle, "F_Qty", 5); });
+            Assert.Equal("S001C1 S 2|S001C1 M 1|S001C2 L 1|S001C2 M 5", Rows(gv, "F_GoodsNum", "F_SizeName", "F_Qty"));
+
+            Assert.Contains("数据保存成功", Save(frm));
+            string billNum = Ui.Run(() => F<TextEdit>(frm, "txtBillID").Text);
+            Assert.Matches("^0001PI" + DateTime.Today.ToString("yyMMdd") + "[0-9]{4}$", billNum);
+            Assert.Equal("01 1 S001C1 Z1S 2,S001C1 Z1M 1,S001C2 Z1L 1,S001C2 Z1M 5", Db.Scalar("select concat(F_StorageNum, ' ', F_CheckNum, ' ', group_concat(concat(F_GoodsNum, ' ', F_SizeNum, ' ', F_Qty) order by d.aid))"
+                + " from t_CheckInput m join t_CheckInputDetail d on d.F_BillNum = m.F_BillNum where m.F_BillNum = '" + billNum + "'"));
+            Ui.Close(frm);
+        }
+
+        [Fact]
+        public void SaveIsRefusedWithItsMessageUntilTheBillIsCompleteAndInsideTheLock()
+        {
+            Db.Exec("insert into t_LockCheck values ('0001', '01', now(), 1, 0); insert into t_LockBrand values ('0001', '01', 'B99');"
+                + " insert into t_MonthCheck values ('0001', date_format(now(), '%Y%m'))");
+            Form frm = Ui.Open("frmCheckInput");
+            GridView gv = F<GridView>(frm, "gvBill");
+            TextEdit barcode = F<TextEdit>(frm, "txtBarCode");
+            Ui.Run(() => barcode.Text = "6900000000018");
+            Task scan = Key(barcode, Keys.Enter);
+            Assert.Contains("仓库不能为空！", Ui.AnswerMsg(DialogResult.OK));
+            Ui.Wait(scan);
+            Assert.Contains("仓库不能为空！", Save(frm));
+            Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").EditValue = "01");
+            Ui.Wait(Key(barcode, Keys.Enter));
+            Ui.Wait(Ui.Click(frm, "btAddRow"));
+            Assert.Contains("款式不能为空！", Save(frm));
+            Ui.Wait(Ui.Click(frm, "btDelRow"));
+            Ui.Run(() => gv.SetRowCellValue(0, "F_SizeName", null));
+            Assert.Contains("尺码不能为空！", Save(frm));
+            Ui.Run(() => gv.SetRowCellValue(0, "F_SizeName", "S"));
+            Assert.Contains("该月已结帐，单据不能保存！", Save(frm));
+            Db.Exec("delete from t_MonthCheck");
+            Assert.Contains("该货品,款式:S001不在锁定盘点范围内，不能保存！", Save(frm));
+            Assert.Equal(0L, Db.Scalar("select count(*) from t_CheckInput"));
+            Db.Exec("insert into t_LockBrand values ('0001', '01', 'B01')");
+            Assert.Contains("数据保存成功", Save(frm));
+            Ui.Wait(Ui.Click(frm, "btDelRow"));
+            Assert.Contains("单据必须存在一条以上分录!!", Save(frm));
+            Ui.Close(frm);
+        }
+
+        [Fact]
+        public void SavedBillReopensForEditAndQuantitiesGoToZero()
+        {
+            Bill("0001PI0001", 4);
+            Form frm = Ui.Open("frmCheckInput", f => ((frmCheckInput)f).psBill = "0001PI0001");
+            TextEdit barcode = F<TextEdit>(frm, "txtBarCode");
+            Ui.Run(() => barcode.Text = "6900000000018");
+            Ui.Wait(Key(barcode, Keys.Enter));
+            Assert.Contains("数据保存成功", Save(frm));
+            Assert.Equal(5, Convert.ToInt32(Db.Scalar("select sum(F_Qty) from t_CheckInputDetail where F_BillNum = '0001PI0001'")));
+            Task zero = Ui.Click(frm, "simpleButton1");
+            Assert.Contains("你是否要把数量设定为零？", Ui.AnswerMsg(DialogResult.Yes));
+            Ui.Wait(zero);
+            Assert.Contains("数据保存成功", Save(frm));
+            Assert.Equal("1 0", Db.Scalar("select concat(count(*), ' ', sum(F_Qty)) from t_CheckInputDetail"));
+            Ui.Close(frm);
+        }
+
+        [Fact]
+        public void NewBillIsFilledFromTheRowsAndStorageACallerGives()
+        {
+            DataTable dt = new DataTable();
+            foreach (string c in "F_GoodsNum,F_GoodsName,F_SizeNum,F_SizeName,F_BrandName,F_TypeGroup,F_TypeName,F_StyleName,F_ColorName,F_UnitName,F_Price,F_CostPrice,F_Num".Split(','))
+                dt.Columns.Add(c);
+            dt.Rows.Add("S001C2", "T恤白", "Z1L", "L", "雅莉薇", "上衣", "T恤", "S001", "白色", "件", 99, 40, 3);
+            Form frm = Ui.Open("frmCheckInput", f => { ((frmCheckInput)f).dtSource = dt; ((frmCheckInput)f).strStorageNum = "01"; });
+            Assert.Equal("1 S001C2 L 3", Rows(F<GridView>(frm, "gvBill"), "aid", "F_GoodsNum", "F_SizeName", "F_Qty"));
+            Assert.Equal("总店仓库", Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").Text));
+            Ui.Close(frm);
+        }
     }
 }
