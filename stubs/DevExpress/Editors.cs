@@ -153,8 +153,19 @@ namespace DevExpress.XtraEditors
         public BaseEdit()
         {
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            SetStyle(ControlStyles.Selectable, false);
+            TabStop = false;
             properties = CreateRepositoryItem();
             properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
+            DataBindings.CollectionChanged += (s, e) => ReadOnItemChanged(e.Element as Binding);
+        }
+
+        // Mono's Binding does not show a change made to the current row's field in code: read it back.
+        void ReadOnItemChanged(Binding b)
+        {
+            BindingSource bs = b?.DataSource as BindingSource;
+            if (bs != null)
+                bs.ListChanged += (s, e) => { if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex == bs.Position && b.Control == this) b.ReadValue(); };
         }
 
         protected virtual RepositoryItem CreateRepositoryItem() { return new RepositoryItem(); }
@@ -201,9 +212,10 @@ namespace DevExpress.XtraEditors
             UpdateDisplay();
         }
 
+        // The editor itself takes no focus: Tab and Focus() go to the inner control that edits.
         protected void Host(Control inner)
         {
-            inner.TabStop = false;
+            inner.TabStop = !(inner is Button);
             inner.KeyDown += (s, e) => OnKeyDown(e);
             Controls.Add(inner);
         }
@@ -214,14 +226,11 @@ namespace DevExpress.XtraEditors
             if (e.Handled || e.KeyCode != Keys.Enter || !EnterMoveNextControl) return;
             e.Handled = true;
             Control top = (Control)FindForm() ?? Parent;
-            if (top != null) top.SelectNextControl(this, true, true, true, true);
+            Control last = Controls.Cast<Control>().Where(c => c.TabStop).OrderBy(c => c.TabIndex).LastOrDefault() ?? this;
+            if (top != null) top.SelectNextControl(last, true, true, true, true);
         }
 
-        protected override void OnGotFocus(EventArgs e)
-        {
-            base.OnGotFocus(e);
-            if (Controls.Count > 0) Controls[0].Focus();
-        }
+        public new bool Focus() { return Controls.Count > 0 ? Controls[0].Focus() : base.Focus(); }
     }
 
     public class TextEdit : BaseEdit

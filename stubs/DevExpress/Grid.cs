@@ -265,7 +265,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
             }
             if (Columns.Count == 0) PopulateColumns();
-            DataGridView dgv = Dgv;
             BuildGridColumns();
             CheckFocus();
             UpdateSummary();
@@ -286,7 +285,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.PropertyDescriptorChanged
                 || e.ListChangedType == ListChangedType.PropertyDescriptorAdded)
+            {
                 if (Columns.Count == 0) PopulateColumns();
+                BuildGridColumns();
+            }
             RefreshRows();
             if (e.ListChangedType == ListChangedType.ItemAdded && (OptionsNavigation.AutoFocusNewRow || (list[e.NewIndex] as DataRowView)?.IsNew == true))
                 FocusedRowHandle = e.NewIndex;
