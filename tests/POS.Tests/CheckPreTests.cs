@@ -1,12 +1,10 @@
 using System;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using NPOI.HSSF.UserModel;
-using POS.Class;
 using Xunit;
 
 namespace POS.Tests
@@ -80,9 +78,9 @@ namespace POS.Tests
 
             Ui.Wait(Ui.Click(frm, "simpleButton1"));
             Refresh();
-            GridView gv = Grid;
-            Assert.Equal(Db.Scalar("select sum(F_Num) from t_StorageGoodsDetail where F_ShopNum = '0001'").ToString(),
-                Ui.Run(() => Enumerable.Range(0, gv.RowCount).Sum(i => Convert.ToDecimal(gv.GetRowCellValue(i, "F_Num"))).ToString()));
+            string[] rows = Rows();
+            Assert.Contains("店铺=总店 仓库=总店仓库 款式=P7款 颜色=P7白 尺码=29 库存=7", rows);
+            Assert.Contains(rows, r => !r.Contains("款式=P7款"));
         }
 
         [Fact]
