@@ -784,7 +784,7 @@ namespace POS
 				}
 				if(POS.Class.BaseClass.YcMsgBox("真的对此店结束盘点吗？")==System.Windows.Forms.DialogResult.Yes)
 				{
-					DataSet MyDataSet=Base.GetDs("select F_CheckDate from t_LockCheck where F_ShopNum = '"+SqlValue(SysVar.sShopID)+"'and F_StorageNum='"+SqlValue(this.lupStorage.EditValue)+"'");
+					DataSet MyDataSet=Base.GetDs("select F_CheckDate from t_LockCheck where F_ShopNum = '"+SqlValue(lupShop.EditValue)+"'and F_StorageNum='"+SqlValue(this.lupStorage.EditValue)+"'");
 					DateTime LockDate = Convert.ToDateTime(MyDataSet.Tables[0].Rows[0]["F_CheckDate"]);
 					DateTime ConfrimDate = this.dtDate.DateTime.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
 					POS.Class.SysClass MySys = new POS.Class.SysClass();
