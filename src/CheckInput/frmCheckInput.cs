@@ -472,7 +472,7 @@ namespace POS
             {
                 strFileName = OpenDialog.FileName;
                 myBase = new Base();
-                if (myBase.ExecuteSQL("delete from t_CheckTmp") == 0)
+                if (myBase.ExecuteSQL("delete from t_CheckTmp") != 0)
                     return;
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)
@@ -579,7 +579,7 @@ namespace POS
                 strFileName = OpenDialog.FileName;
                 myBase = new Base();
 
-                if (myBase.ExecuteSQL("delete from t_CheckTmp") == 0)
+                if (myBase.ExecuteSQL("delete from t_CheckTmp") != 0)
                     return;
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)
@@ -593,7 +593,7 @@ namespace POS
                     {
                         dt1 = Convert.ToDateTime("1900-1-1");
                         string s1;
-                        s1 = Convert.ToDateTime(strLine[3].ToString()).ToShortDateString().Trim();
+                        s1 = Convert.ToDateTime(strLine[3].ToString()).ToString("yyyy-MM-dd").Trim();
                         yy = s1.Substring(0, 4);
                         mm = s1.Substring(5, 2);
                         dd = s1.Substring(8, 2);
@@ -701,7 +701,7 @@ namespace POS
                 strFileName = OpenDialog.FileName;
                 myBase = new Base();
 
-                if (myBase.ExecuteSQL("delete from t_CheckTmp") == 0)
+                if (myBase.ExecuteSQL("delete from t_CheckTmp") != 0)
                     return;
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)
@@ -807,7 +807,7 @@ namespace POS
                 strFileName = OpenDialog.FileName;
                 myBase = new Base();
 
-                if (myBase.ExecuteSQL("delete from t_CheckTmp") == 0)
+                if (myBase.ExecuteSQL("delete from t_CheckTmp") != 0)
                     return;
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)

@@ -219,5 +219,65 @@ namespace POS.Tests
             Assert.Equal("总店仓库", Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").Text));
             Ui.Close(frm);
         }
+
+        /// <summary>Runs the import menu item on a file of the lines, answering the file dialog and, when lost is true,
+        /// frmLostData; returns the grid's rows (sorted) and the codes frmLostData showed.</summary>
+        private static string Import(Form frm, string item, bool lost, params string[] lines)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "pos-import.TXT");
+            File.WriteAllLines(file, lines);
+            Ui.Wait(Ui.Click(frm, "sbImport"));
+            Task import = Ui.Click(frm, item);
+            Form dialog = Ui.WaitForm(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+            Ui.Run(() => { dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file; ((Button)dialog.AcceptButton).PerformClick(); });
+            string codes = "";
+            if (lost)
+            {
+                frmLostData shown = (frmLostData)Ui.WaitForm(f => f is frmLostData);
+                codes = " / " + Rows((GridView)shown.gcMain.MainView, "F_Entry", "F_Num");
+                Ui.Answer(f => f == shown, DialogResult.Cancel);
+            }
+            Ui.Wait(import);
+            return string.Join("|", Rows(F<GridView>(frm, "gvBill"), "F_GoodsNum", "F_SizeName", "F_Qty").Split('|').OrderBy(r => r)) + codes;
+        }
+
+        private static Form ImportForm()
+        {
+            Form frm = Ui.Open("frmCheckInput");
+            Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").EditValue = "01");
+            return frm;
+        }
+
+        private static readonly string[] ScannerA = { "6900000000018", "6900000000018", "6900000000012", "6900000000025", "9999" };
+
+        [Fact]
+        public void ImportSumsTheScannedCodesOfKnownGoodsAndShowsTheOthers()
+        {
+            Form frm = ImportForm();
+            Assert.Equal("S001C1 M 1|S001C1 S 3 / 9999 1", Import(frm, "toolStripMenuItem1", true, ScannerA));
+            Ui.Close(frm);
+        }
+
+        [Fact]
+        public void WithoutCheckDigitThirteenDigitCodesMatchOnlyWhole()
+        {
+            Form frm = ImportForm();
+            Ui.Run(() => F<CheckBox>(frm, "checkBox1").Checked = true);
+            Assert.Equal("S001C1 M 1|S001C1 S 2 / 6900000000012 1|9999 1", Import(frm, "toolStripMenuItem1", true, ScannerA));
+            Ui.Close(frm);
+        }
+
+        [Fact]
+        public void ImportsBToEReadTheirLineFormats()
+        {
+            Form frm = ImportForm();
+            string[] b = { "S001C1,6900000000018,2,2026-01-05", "S001C1,6900000000025,3" };
+            Assert.Equal("S001C1 M 3|S001C1 S 2", Import(frm, "toolStripMenuItem2", false, b));
+            Assert.Equal("2026-01-05", Db.Scalar("select date_format(F_Time, '%Y-%m-%d') from t_CheckTmp where F_Time is not null"));
+            Assert.Equal("S001C1 M 3|S001C1 S 2", Import(frm, "toolStripMenuItem3", false, b));
+            Assert.Equal("S001C1 S 5", Import(frm, "toolStripMenuItem4", false, "6900000000018,5"));
+            Assert.Equal("S001C2 L 2", Import(frm, "ToolStripMenuItem5", false, "6900000000063,x", "6900000000063"));
+            Ui.Close(frm);
+        }
     }
 }
