@@ -1,0 +1,116 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Xunit;
+
+namespace POS.Tests
+{
+    /// <summary>P4 frmCheckInputTwo: size matrix of style P4款 (sizes S, M, XL in AID order), shop 0001, storage 01. Test rows are keyed P4….</summary>
+    public class CheckInputTwoTests : IDisposable
+    {
+        public CheckInputTwoTests()
+        {
+            Ui.Start();
+            Clean();
+            Db.Exec("insert into t_Style values ('P4S', 'P4款'); insert into t_SizeGroup values ('P4Z', 'P4尺码');"
+                + " insert into t_Size (AID, F_SizeNum, F_SizeName, F_SizeGroupNum) values (403, 'P4Z3', 'XL', 'P4Z'), (401, 'P4Z1', 'S', 'P4Z'), (402, 'P4Z2', 'M', 'P4Z');"
+                + " insert into t_Goods values ('P4G1', 'P4红', 'B01', 'T1', 'P4S', 'C1', 'U1', 'P4Z'), ('P4G2', 'P4白', 'B01', 'T1', 'P4S', 'C2', 'U1', 'P4Z');"
+                + " insert into t_GoodsDetail values ('P4G1M', 'P4G1', 'P4Z2'), ('P4G2S', 'P4G2', 'P4Z1');"
+                + " insert into t_GoodsPrice values ('P4G1', '0001', 50, 20, 25), ('P4G2', '0001', 60, 20, 25)");
+        }
+
+        public void Dispose()
+        {
+            Clean();
+        }
+
+        private static void Clean()
+        {
+            Db.Exec("delete from t_CheckInput where F_BillNum in (select F_BillNum from t_CheckInputDetail where F_GoodsNum like 'P4%');"
+                + " delete from t_CheckInput where F_BillNum like 'P4%'; delete from t_GoodsPrice where F_GoodsNum like 'P4%';"
+                + " delete from t_GoodsDetail where F_GoodsNum like 'P4%'; delete from t_Goods where F_GoodsNum like 'P4%';"
+                + " delete from t_Size where F_SizeNum like 'P4%'; delete from t_SizeGroup where F_SizeGroupNum like 'P4%'; delete from t_Style where F_StyleNum like 'P4%'");
+        }
+
+        private static GridView Grid(Form frm)
+        {
+            return (GridView)Ui.Field(frm, "gvBill");
+        }
+
+        /// <summary>Types the value into the grid's cell and leaves it, as a user does.</summary>
+        private static void Type(Form frm, int row, string field, string value)
+        {
+            GridView gv = Grid(frm);
+            Ui.Run(() =>
+            {
+                DataGridView dgv = ((GridControl)Ui.Field(frm, "gcBill")).Controls.OfType<DataGridView>().First();
+                gv.FocusedRowHandle = row;
+                gv.FocusedColumn = gv.Columns[field];
+                dgv.BeginEdit(true);
+                dgv.EditingControl.Text = value;
+                dgv.EndEdit();
+            });
+        }
+
+        /// <summary>Row by row: style, the sizes' captions with their counts, total, money.</summary>
+        private static string[] Rows(Form frm)
+        {
+            GridView gv = Grid(frm);
+            return Ui.Run(() => Enumerable.Range(0, gv.RowCount).Select(i =>
+            {
+                gv.FocusedRowHandle = i;
+                return gv.GetRowCellValue(i, "F_GoodsNum") + " " + string.Join(" ", Enumerable.Range(1, 30).Select(k => gv.Columns["F" + k])
+                    .Where(c => c.Caption.Length > 0).Select(c => c.Caption + "=" + gv.GetRowCellValue(i, c))) + " 合计=" + gv.GetRowCellValue(i, "F_Total")
+                    + " 金额=" + Convert.ToDecimal(gv.GetRowCellValue(i, "F_SellMoney")).ToString("0");
+            }).ToArray());
+        }
+
+        [Fact]
+        public void NewBillByBarcodeAndStyleIsSavedAsSizeRowsAndReopensAsTheMatrix()
+        {
+            Form list = Ui.Open("frmCheckInputList");
+            Ui.Run(() => ((ComboBoxEdit)Ui.Field(list, "comboBoxEdit2")).EditValue = "二维录入");
+            Task create = Ui.Click(list, "btNew");
+            Form frm = Ui.WaitForm(f => f is frmCheckInputTwo);
+            Ui.Run(() =>
+            {
+                ((LookUpEdit)Ui.Field(frm, "lupStorage")).EditValue = "01";
+                TextEdit bar = (TextEdit)Ui.Field(frm, "txtBarCode");
+                bar.Text = "P4G1M";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar.Controls[0], new object[] { new KeyEventArgs(Keys.Enter) });
+            });
+            Ui.Wait(Ui.Click(frm, "btAddRow"));
+            Task style = Ui.Post(() => Type(frm, 1, "F_StyleName", "P4"));
+            Form find = Ui.WaitForm(f => f is frmFindGoods);
+            Ui.Run(() => ((BindingSource)((frmFindGoods)find).binSource).Position = 1);
+            Ui.Wait(Ui.Click(find, "sbOK"));
+            Ui.Wait(style);
+            Type(frm, 0, "F1", "3");
+            Type(frm, 1, "F1", "2");
+            Type(frm, 1, "F3", "4");
+            Assert.Equal(new[] { "P4G1 S=3 M=1 XL=0 合计=4 金额=200", "P4G2 S=2 M= XL=4 合计=6 金额=360" }, Rows(frm));
+
+            Task save = Ui.Click(frm, "btSave");
+            Assert.Contains("数据保存成功", Ui.AnswerMsg(DialogResult.OK));
+            Ui.Wait(save);
+            string bill = Ui.Run(() => ((TextEdit)Ui.Field(frm, "txtBillID")).Text);
+            Assert.Equal("1 P4G1 P4Z1 3,1 P4G1 P4Z2 1,2 P4G2 P4Z1 2,2 P4G2 P4Z3 4", Db.Scalar("select group_concat(concat_ws(' ', aid, F_GoodsNum, F_SizeNum, F_Qty)"
+                + " order by aid, F_SizeNum) from t_CheckInputDetail where F_BillNum = '" + bill + "'"));
+            Ui.Run(() => frm.Close());
+            Ui.Wait(create);
+
+            Task edit = Ui.Click(list, "btEdit");
+            frm = Ui.WaitForm(f => f is frmCheckInputTwo);
+            Assert.Equal(new[] { "P4G1 S=3 M=1 XL= 合计=4 金额=200", "P4G2 S=2 M= XL=4 合计=6 金额=360" }, Rows(frm));
+            Ui.Run(() => frm.Close());
+            Ui.Wait(edit);
+            Ui.Close(list);
+        }
+    }
+}
