@@ -870,7 +870,7 @@ namespace POS
 				rgKind.SelectedIndex = Convert.ToInt32(MyDataSet.Tables[0].Rows[0]["F_CheckType"]);
 			}
 			LoadData();
-			MyDataSet=Base.GetDs("select * from t_LockCheck where F_ShopNum = '"+SqlValue(SysVar.sShopID)+"' and F_StorageNum='"+SqlValue(this.lupStorage.EditValue)+"'");
+			MyDataSet=Base.GetDs("select * from t_LockCheck where F_ShopNum = '"+SqlValue(this.lupShop.EditValue)+"' and F_StorageNum='"+SqlValue(this.lupStorage.EditValue)+"'");
 			if(MyDataSet.Tables[0].Rows.Count>0)
 			{
 				this.label3.Text = "盘点日期";
