@@ -511,7 +511,7 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
-    public class LabelControl : Label { }
+    public class LabelControl : Label { public LabelControl() { AutoSize = true; } }
 
     public class PanelControl : Panel, ISupportInitialize
     {

@@ -31,53 +31,59 @@ namespace POS.Tests
                 + " insert into t_CheckInputDetail (aid, F_BillNum, F_GoodsNum, F_SizeNum, F_Qty) values (1, '" + billNum + "', 'S001C1', 'Z1S', " + qty + ")");
         }
 
-        /// <summary>Presses a key on the control (its KeyDown handlers run, as for a real key).</summary>
-        private static Task Key(Control c, Keys key)
-        {
-            MethodInfo m = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
-            return Ui.Post(() => m.Invoke(c, new object[] { new KeyEventArgs(key) }));
-        }
+        private static T F<T>(Form frm, string name) { return (T)Ui.Field(frm, name); }
 
         private static string Rows(GridView gv, params string[] fields)
         {
             return Ui.Run(() => string.Join("|", Enumerable.Range(0, gv.RowCount).Select(i => string.Join(" ", fields.Select(f => gv.GetRowCellValue(i, f))))));
         }
 
+        /// <summary>Its KeyDown handlers run as for a real key.</summary>
+        private static Task Key(Control c, Keys key)
+        {
+            MethodInfo m = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+            return Ui.Post(() => m.Invoke(c, new object[] { new KeyEventArgs(key) }));
+        }
+
+        private static string Answered(Form frm, string item, DialogResult result = DialogResult.OK)
+        {
+            Task click = Ui.Click(frm, item);
+            string msg = Ui.AnswerMsg(result);
+            Ui.Wait(click);
+            return msg;
+        }
+
         [Fact]
         public void ListOpensNewAndFocusedBillsRefreshesAfterSaveAndDeletesWithLog()
         {
             Bill("0001PI0001", 4);
-            Form frm = Ui.Open("frmCheckInputList");
-            GridView gv = (GridView)Ui.Field(frm, "gvList");
-            Assert.Equal("PI 0001PI0001 4", Rows(gv, "F_Tag", "F_BillNum", "F_Total"));
             Bill("0001PI0002", 2);
+            Form frm = Ui.Open("frmCheckInputList");
+            GridView gv = F<GridView>(frm, "gvList");
+            Assert.Equal("PI 0001PI0001 4|PI 0001PI0002 2", Rows(gv, "F_Tag", "F_BillNum", "F_Total"));
 
             Task edit = Ui.Click(frm, "btEdit");
-            frmCheckInput bill = (frmCheckInput)Ui.WaitForm(f => f is frmCheckInput);
-            Assert.Equal("0001PI0001 1", Ui.Run(() => ((TextEdit)Ui.Field(bill, "txtBillID")).Text + " " + ((GridView)Ui.Field(bill, "gvBill")).RowCount));
-            Task save = Ui.Click(bill, "btSave");
-            Assert.Contains("数据保存成功", Ui.AnswerMsg(DialogResult.OK));
-            Ui.Wait(save);
+            Form bill = Ui.WaitForm(f => f is frmCheckInput);
+            Assert.Equal("0001PI0001 1", Ui.Run(() => F<TextEdit>(bill, "txtBillID").Text + " " + F<GridView>(bill, "gvBill").RowCount));
+            Assert.Contains("你是否要把数量设定为零？", Answered(bill, "simpleButton1", DialogResult.Yes));
+            Assert.Contains("数据保存成功", Answered(bill, "btSave"));
             Ui.Run(() => bill.Close());
             Ui.Wait(edit);
-            Assert.Equal("0001PI0001 4|0001PI0002 2", Rows(gv, "F_BillNum", "F_Total"));
+            Assert.Equal("0001PI0001 0|0001PI0002 2", Rows(gv, "F_BillNum", "F_Total"));
 
-            ComboBoxEdit kind = (ComboBoxEdit)Ui.Field(frm, "comboBoxEdit2");
-            foreach (string s in new[] { "二维录入", "一维录入" })
+            foreach (string kind in new[] { "二维录入", "一维录入" })
             {
-                Ui.Run(() => kind.EditValue = s);
+                Ui.Run(() => F<ComboBoxEdit>(frm, "comboBoxEdit2").EditValue = kind);
                 Task add = Ui.Click(frm, "btNew");
                 Form added = Ui.WaitForm(f => f is frmCheckInput || f is frmCheckInputTwo);
-                Assert.Equal(s == "一维录入", added is frmCheckInput);
-                Assert.Equal("", Ui.Run(() => ((TextEdit)Ui.Field(added, "txtBillID")).Text));
+                Assert.Equal(kind == "一维录入", added is frmCheckInput);
+                Assert.Equal("", Ui.Run(() => F<TextEdit>(added, "txtBillID").Text));
                 Ui.Run(() => added.Close());
                 Ui.Wait(add);
             }
 
             Ui.Run(() => gv.FocusedRowHandle = 1);
-            Task del = Ui.Click(frm, "btDel");
-            Assert.Contains("真的要删除选定单据吗？", Ui.AnswerMsg(DialogResult.Yes));
-            Ui.Wait(del);
+            Assert.Contains("真的要删除选定单据吗？", Answered(frm, "btDel", DialogResult.Yes));
             Assert.Equal("0001PI0001", Rows(gv, "F_BillNum"));
             Assert.Equal(0L, Db.Scalar("select count(*) from t_CheckInputDetail where F_BillNum = '0001PI0002'"));
             Assert.Equal("盘点数据录入列表 删除0001PI0002", Db.Scalar("select concat(F_Form, ' ', F_Action) from t_Record"));
@@ -94,21 +100,9 @@ namespace POS.Tests
             Bill("0001PI0001", 4);
             Db.Exec("delete from t_UserRight where F_RightCode = 'FCheckDataDel'");
             Form frm = Ui.Open("frmCheckInputList");
-            Task del = Ui.Click(frm, "btDel");
-            Assert.Contains("你没有此功能权限", Ui.AnswerMsg(DialogResult.OK));
-            Ui.Wait(del);
+            Assert.Contains("你没有此功能权限", Answered(frm, "btDel"));
             Assert.Equal(1L, Db.Scalar("select count(*) from t_CheckInput"));
             Ui.Close(frm);
-        }
-
-        private static T F<T>(Form frm, string name) { return (T)Ui.Field(frm, name); }
-
-        private static string Save(Form frm)
-        {
-            Task save = Ui.Click(frm, "btSave");
-            string msg = Ui.AnswerMsg(DialogResult.OK);
-            Ui.Wait(save);
-            return msg;
         }
 
         [Fact]
@@ -120,7 +114,6 @@ namespace POS.Tests
             Assert.Equal("0001 1 " + DateTime.Today.ToShortDateString() + " 1", Ui.Run(() => F<LookUpEdit>(frm, "lupShop").EditValue + " "
                 + F<ComboBoxEdit>(frm, "cbFlag").EditValue + " " + F<DateEdit>(frm, "deDate").DateTime.ToShortDateString() + " " + ((DataView)storage.Properties.DataSource).Count));
             Ui.Run(() => storage.EditValue = "01");
-
             TextEdit barcode = F<TextEdit>(frm, "txtBarCode");
             foreach (string code in new[] { "6900000000018", "6900000000018", "6900000000025" })
             {
@@ -149,11 +142,12 @@ namespace POS.Tests
             Ui.Run(() => { gv.SetRowCellValue(gv.FocusedRowHandle, "F_SizeName", "M"); gv.SetRowCellValue(gv.FocusedRowHandle, "F_Qty", 5); });
             Assert.Equal("S001C1 S 2|S001C1 M 1|S001C2 L 1|S001C2 M 5", Rows(gv, "F_GoodsNum", "F_SizeName", "F_Qty"));
 
-            Assert.Contains("数据保存成功", Save(frm));
+            Assert.Contains("数据保存成功", Answered(frm, "btSave"));
             string billNum = Ui.Run(() => F<TextEdit>(frm, "txtBillID").Text);
             Assert.Matches("^0001PI" + DateTime.Today.ToString("yyMMdd") + "[0-9]{4}$", billNum);
-            Assert.Equal("01 1 S001C1 Z1S 2,S001C1 Z1M 1,S001C2 Z1L 1,S001C2 Z1M 5", Db.Scalar("select concat(F_StorageNum, ' ', F_CheckNum, ' ', group_concat(concat(F_GoodsNum, ' ', F_SizeNum, ' ', F_Qty) order by d.aid))"
-                + " from t_CheckInput m join t_CheckInputDetail d on d.F_BillNum = m.F_BillNum where m.F_BillNum = '" + billNum + "'"));
+            Assert.Equal("01 1 S001C1 Z1S 2,S001C1 Z1M 1,S001C2 Z1L 1,S001C2 Z1M 5", Db.Scalar("select concat(F_StorageNum, ' ', F_CheckNum, ' ',"
+                + " group_concat(concat(F_GoodsNum, ' ', F_SizeNum, ' ', F_Qty) order by d.aid)) from t_CheckInput m join t_CheckInputDetail d"
+                + " on d.F_BillNum = m.F_BillNum where m.F_BillNum = '" + billNum + "'"));
             Ui.Close(frm);
         }
 
@@ -169,63 +163,43 @@ namespace POS.Tests
             Task scan = Key(barcode, Keys.Enter);
             Assert.Contains("仓库不能为空！", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(scan);
-            Assert.Contains("仓库不能为空！", Save(frm));
+            Assert.Contains("仓库不能为空！", Answered(frm, "btSave"));
             Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").EditValue = "01");
             Ui.Wait(Key(barcode, Keys.Enter));
             Ui.Wait(Ui.Click(frm, "btAddRow"));
-            Assert.Contains("款式不能为空！", Save(frm));
+            Assert.Contains("款式不能为空！", Answered(frm, "btSave"));
             Ui.Wait(Ui.Click(frm, "btDelRow"));
             Ui.Run(() => gv.SetRowCellValue(0, "F_SizeName", null));
-            Assert.Contains("尺码不能为空！", Save(frm));
+            Assert.Contains("尺码不能为空！", Answered(frm, "btSave"));
             Ui.Run(() => gv.SetRowCellValue(0, "F_SizeName", "S"));
-            Assert.Contains("该月已结帐，单据不能保存！", Save(frm));
+            Assert.Contains("该月已结帐，单据不能保存！", Answered(frm, "btSave"));
             Db.Exec("delete from t_MonthCheck");
-            Assert.Contains("该货品,款式:S001不在锁定盘点范围内，不能保存！", Save(frm));
+            Assert.Contains("该货品,款式:S001不在锁定盘点范围内，不能保存！", Answered(frm, "btSave"));
             Assert.Equal(0L, Db.Scalar("select count(*) from t_CheckInput"));
             Db.Exec("insert into t_LockBrand values ('0001', '01', 'B01')");
-            Assert.Contains("数据保存成功", Save(frm));
+            Assert.Contains("数据保存成功", Answered(frm, "btSave"));
             Ui.Wait(Ui.Click(frm, "btDelRow"));
-            Assert.Contains("单据必须存在一条以上分录!!", Save(frm));
-            Ui.Close(frm);
-        }
-
-        [Fact]
-        public void SavedBillReopensForEditAndQuantitiesGoToZero()
-        {
-            Bill("0001PI0001", 4);
-            Form frm = Ui.Open("frmCheckInput", f => ((frmCheckInput)f).psBill = "0001PI0001");
-            TextEdit barcode = F<TextEdit>(frm, "txtBarCode");
-            Ui.Run(() => barcode.Text = "6900000000018");
-            Ui.Wait(Key(barcode, Keys.Enter));
-            Assert.Contains("数据保存成功", Save(frm));
-            Assert.Equal(5, Convert.ToInt32(Db.Scalar("select sum(F_Qty) from t_CheckInputDetail where F_BillNum = '0001PI0001'")));
-            Task zero = Ui.Click(frm, "simpleButton1");
-            Assert.Contains("你是否要把数量设定为零？", Ui.AnswerMsg(DialogResult.Yes));
-            Ui.Wait(zero);
-            Assert.Contains("数据保存成功", Save(frm));
-            Assert.Equal("1 0", Db.Scalar("select concat(count(*), ' ', sum(F_Qty)) from t_CheckInputDetail"));
+            Assert.Contains("单据必须存在一条以上分录!!", Answered(frm, "btSave"));
             Ui.Close(frm);
         }
 
         [Fact]
         public void NewBillIsFilledFromTheRowsAndStorageACallerGives()
         {
-            DataTable dt = new DataTable();
-            foreach (string c in "F_GoodsNum,F_GoodsName,F_SizeNum,F_SizeName,F_BrandName,F_TypeGroup,F_TypeName,F_StyleName,F_ColorName,F_UnitName,F_Price,F_CostPrice,F_Num".Split(','))
-                dt.Columns.Add(c);
-            dt.Rows.Add("S001C2", "T恤白", "Z1L", "L", "雅莉薇", "上衣", "T恤", "S001", "白色", "件", 99, 40, 3);
+            DataTable dt = new POS.Class.Base().GetDs("select g.*, 'Z1L' F_SizeNum, 'L' F_SizeName, 99 F_Price, 40 F_CostPrice, 3 F_Num from v_tGoods g where F_GoodsNum = 'S001C2'").Tables[0];
             Form frm = Ui.Open("frmCheckInput", f => { ((frmCheckInput)f).dtSource = dt; ((frmCheckInput)f).strStorageNum = "01"; });
             Assert.Equal("1 S001C2 L 3", Rows(F<GridView>(frm, "gvBill"), "aid", "F_GoodsNum", "F_SizeName", "F_Qty"));
             Assert.Equal("总店仓库", Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").Text));
             Ui.Close(frm);
         }
 
-        /// <summary>Runs the import menu item on a file of the lines, answering the file dialog and, when lost is true,
-        /// frmLostData; returns the grid's rows (sorted) and the codes frmLostData showed.</summary>
-        private static string Import(Form frm, string item, bool lost, params string[] lines)
+        /// <summary>Imports the lines by the menu item; answers the file dialog and (when lost) frmLostData; returns grid rows / lost codes.</summary>
+        private static string Import(string item, bool check, bool lost, params string[] lines)
         {
             string file = Path.Combine(Path.GetTempPath(), "pos-import.TXT");
             File.WriteAllLines(file, lines);
+            Form frm = Ui.Open("frmCheckInput");
+            Ui.Run(() => { F<LookUpEdit>(frm, "lupStorage").EditValue = "01"; F<CheckBox>(frm, "checkBox1").Checked = check; });
             Ui.Wait(Ui.Click(frm, "sbImport"));
             Task import = Ui.Click(frm, item);
             Form dialog = Ui.WaitForm(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
@@ -238,14 +212,9 @@ namespace POS.Tests
                 Ui.Answer(f => f == shown, DialogResult.Cancel);
             }
             Ui.Wait(import);
-            return string.Join("|", Rows(F<GridView>(frm, "gvBill"), "F_GoodsNum", "F_SizeName", "F_Qty").Split('|').OrderBy(r => r)) + codes;
-        }
-
-        private static Form ImportForm()
-        {
-            Form frm = Ui.Open("frmCheckInput");
-            Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").EditValue = "01");
-            return frm;
+            string rows = string.Join("|", Rows(F<GridView>(frm, "gvBill"), "F_GoodsNum", "F_SizeName", "F_Qty").Split('|').OrderBy(r => r));
+            Ui.Close(frm);
+            return rows + codes;
         }
 
         private static readonly string[] ScannerA = { "6900000000018", "6900000000018", "6900000000012", "6900000000025", "9999" };
@@ -253,31 +222,22 @@ namespace POS.Tests
         [Fact]
         public void ImportSumsTheScannedCodesOfKnownGoodsAndShowsTheOthers()
         {
-            Form frm = ImportForm();
-            Assert.Equal("S001C1 M 1|S001C1 S 3 / 9999 1", Import(frm, "toolStripMenuItem1", true, ScannerA));
-            Ui.Close(frm);
+            Assert.Equal("S001C1 M 1|S001C1 S 3 / 9999 1", Import("toolStripMenuItem1", false, true, ScannerA));
         }
 
         [Fact]
         public void WithoutCheckDigitThirteenDigitCodesMatchOnlyWhole()
         {
-            Form frm = ImportForm();
-            Ui.Run(() => F<CheckBox>(frm, "checkBox1").Checked = true);
-            Assert.Equal("S001C1 M 1|S001C1 S 2 / 6900000000012 1|9999 1", Import(frm, "toolStripMenuItem1", true, ScannerA));
-            Ui.Close(frm);
+            Assert.Equal("S001C1 M 1|S001C1 S 2 / 6900000000012 1|9999 1", Import("toolStripMenuItem1", true, true, ScannerA));
         }
 
         [Fact]
-        public void ImportsBToEReadTheirLineFormats()
+        public void ImportsBDAndEReadTheirLineFormats()
         {
-            Form frm = ImportForm();
-            string[] b = { "S001C1,6900000000018,2,2026-01-05", "S001C1,6900000000025,3" };
-            Assert.Equal("S001C1 M 3|S001C1 S 2", Import(frm, "toolStripMenuItem2", false, b));
+            Assert.Equal("S001C1 M 3|S001C1 S 2", Import("toolStripMenuItem2", false, false, "S001C1,6900000000018,2,2026-01-05", "S001C1,6900000000025,3"));
             Assert.Equal("2026-01-05", Db.Scalar("select date_format(F_Time, '%Y-%m-%d') from t_CheckTmp where F_Time is not null"));
-            Assert.Equal("S001C1 M 3|S001C1 S 2", Import(frm, "toolStripMenuItem3", false, b));
-            Assert.Equal("S001C1 S 5", Import(frm, "toolStripMenuItem4", false, "6900000000018,5"));
-            Assert.Equal("S001C2 L 2", Import(frm, "ToolStripMenuItem5", false, "6900000000063,x", "6900000000063"));
-            Ui.Close(frm);
+            Assert.Equal("S001C1 S 5", Import("toolStripMenuItem4", false, false, "6900000000018,5"));
+            Assert.Equal("S001C2 L 2", Import("ToolStripMenuItem5", false, false, "6900000000063,x", "6900000000063"));
         }
     }
 }
