@@ -110,7 +110,12 @@ namespace POS.Tests
             Ui.Run(() => ((ComboBoxEdit)Ui.Field(list, "comboBoxEdit2")).EditValue = "二维录入");
             Task create = Ui.Click(list, "btNew");
             Form frm = Ui.WaitForm(f => f is frmCheckInputTwo);
-            Ui.Run(() => ((LookUpEdit)Ui.Field(frm, "lupStorage")).EditValue = "01");
+            Ui.Run(() =>
+            {
+                ((LookUpEdit)Ui.Field(frm, "lupStorage")).EditValue = "01";
+                ((ComboBoxEdit)Ui.Field(frm, "cbFlag")).EditValue = "2";
+                ((TextBox)Ui.Field(frm, "txtRemark")).Text = "P4复盘";
+            });
             Ui.Wait(Scan(frm, "P4G1M"));
             Ui.Wait(Ui.Click(frm, "btAddRow"));
             Style(frm, 1, "P4", "P4G2");
@@ -123,6 +128,7 @@ namespace POS.Tests
             Assert.Contains("数据保存成功", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(save);
             string bill = Ui.Run(() => ((TextEdit)Ui.Field(frm, "txtBillID")).Text);
+            Assert.Equal("01 2 P4复盘", Db.Scalar("select concat_ws(' ', F_StorageNum, F_CheckNum, F_Remark) from t_CheckInput where F_BillNum = '" + bill + "'"));
             Assert.Equal("1 P4G1 P4Z1 3,1 P4G1 P4Z2 1,2 P4G2 P4Z1 2,2 P4G2 P4Z3 4", Db.Scalar("select group_concat(concat_ws(' ', aid, F_GoodsNum, F_SizeNum, F_Qty)"
                 + " order by aid, F_SizeNum) from t_CheckInputDetail where F_BillNum = '" + bill + "'"));
             Ui.Run(() => frm.Close());

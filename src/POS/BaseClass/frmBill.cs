@@ -134,6 +134,8 @@ namespace BaseClass
             panelControl2.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             gcBill.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             BindData();
+            foreach (Binding b in binMaster.CurrencyManager.Bindings) //Mono 的 EndEdit 不取回控件值（.NET 取回）：随改随写
+                b.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
             if (string.IsNullOrEmpty(psBill))
                 NewBill();
             else
