@@ -338,7 +338,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             DataGridViewColumn dc = c.DgvColumn;
             if (dc == null || dc.DataGridView != Dgv) return;
-            dc.DataPropertyName = c.FieldName;
             dc.HeaderText = c.Caption;
             dc.Visible = c.Visible;
             if (c.Width > 0) dc.Width = c.Width;
