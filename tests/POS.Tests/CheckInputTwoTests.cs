@@ -19,9 +19,9 @@ namespace POS.Tests
             Ui.Start();
             Clean();
             Db.Exec("insert into t_Style values ('P4S', 'P4款'), ('P4T', 'P4裤'); insert into t_SizeGroup values ('P4Z', 'P4尺码');"
-                + " insert into t_Size (AID, F_SizeNum, F_SizeName, F_SizeGroupNum) values (403, 'P4Z3', 'XL', 'P4Z'), (401, 'P4Z1', 'S', 'P4Z'), (402, 'P4Z2', 'M', 'P4Z');"
+                + " insert into t_Size (AID, F_SizeNum, F_SizeName, F_SizeGroupNum) values (403, 'P4ZX', 'XL', 'P4Z'), (401, 'P4ZS', 'S', 'P4Z'), (402, 'P4ZM', 'M', 'P4Z');"
                 + " insert into t_Goods values ('P4G1', 'P4红', 'B01', 'T1', 'P4S', 'C1', 'U1', 'P4Z'), ('P4G2', 'P4白', 'B01', 'T1', 'P4T', 'C2', 'U1', 'P4Z');"
-                + " insert into t_GoodsDetail values ('P4G1M', 'P4G1', 'P4Z2'), ('P4G2S', 'P4G2', 'P4Z1');"
+                + " insert into t_GoodsDetail values ('P4G1M', 'P4G1', 'P4ZM');"
                 + " insert into t_GoodsPrice values ('P4G1', '0001', 50, 20, 25), ('P4G2', '0001', 60, 20, 25)");
         }
 
@@ -86,11 +86,11 @@ namespace POS.Tests
         private static Form OpenBill()
         {
             Db.Exec("insert into t_CheckInput values ('P4PI0001', now(), '0001', '01', 1, '');"
-                + " insert into t_CheckInputDetail (aid, F_BillNum, F_GoodsNum, F_SizeNum, F_Qty) values (1, 'P4PI0001', 'P4G1', 'P4Z1', 3), (1, 'P4PI0001', 'P4G1', 'P4Z3', 5)");
+                + " insert into t_CheckInputDetail (aid, F_BillNum, F_GoodsNum, F_SizeNum, F_Qty) values (1, 'P4PI0001', 'P4G1', 'P4ZS', 3), (1, 'P4PI0001', 'P4G1', 'P4ZX', 5)");
             return Ui.Open("frmCheckInputTwo", f => ((frmCheckInputTwo)f).psBill = "P4PI0001");
         }
 
-        /// <summary>Row by row: style, the sizes' captions with their counts, total, money.</summary>
+        /// <summary>Row by row: goods, the sizes' captions with their counts, total, money.</summary>
         private static string[] Rows(Form frm)
         {
             GridView gv = Grid(frm);
@@ -128,8 +128,8 @@ namespace POS.Tests
             Assert.Contains("数据保存成功", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(save);
             string bill = Ui.Run(() => ((TextEdit)Ui.Field(frm, "txtBillID")).Text);
-            Assert.Equal("01 2 P4复盘", Db.Scalar("select concat_ws(' ', F_StorageNum, F_CheckNum, F_Remark) from t_CheckInput where F_BillNum = '" + bill + "'"));
-            Assert.Equal("1 P4G1 P4Z1 3,1 P4G1 P4Z2 1,2 P4G2 P4Z1 2,2 P4G2 P4Z3 4", Db.Scalar("select group_concat(concat_ws(' ', aid, F_GoodsNum, F_SizeNum, F_Qty)"
+            Assert.Equal("0001PI 01 2 P4复盘", Db.Scalar("select concat_ws(' ', left(F_BillNum, 6), F_StorageNum, F_CheckNum, F_Remark) from t_CheckInput where F_BillNum = '" + bill + "'"));
+            Assert.Equal("1 P4G1 P4ZM 1,1 P4G1 P4ZS 3,2 P4G2 P4ZS 2,2 P4G2 P4ZX 4", Db.Scalar("select group_concat(concat_ws(' ', aid, F_GoodsNum, F_SizeNum, F_Qty)"
                 + " order by aid, F_SizeNum) from t_CheckInputDetail where F_BillNum = '" + bill + "'"));
             Ui.Run(() => frm.Close());
             Ui.Wait(create);
@@ -181,7 +181,7 @@ namespace POS.Tests
             Task save = Ui.Click(frm, "btSave");
             Assert.Contains("数据保存成功", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(save);
-            Assert.Equal("P4Z1 3,P4Z2 2,P4Z3 5", Db.Scalar("select group_concat(concat_ws(' ', F_SizeNum, F_Qty) order by F_SizeNum) from t_CheckInputDetail where F_BillNum = 'P4PI0001'"));
+            Assert.Equal("P4ZM 2,P4ZS 3,P4ZX 5", Db.Scalar("select group_concat(concat_ws(' ', F_SizeNum, F_Qty) order by F_SizeNum) from t_CheckInputDetail where F_BillNum = 'P4PI0001'"));
             Ui.Close(frm);
         }
 
