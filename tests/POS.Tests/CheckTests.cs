@@ -90,7 +90,7 @@ namespace POS.Tests
             return texts;
         }
 
-        /// <summary>Clicks the item and answers the dialog it opens (act: on the dialog first; None: act closes it).</summary>
+        /// <summary>Clicks the item, runs act on the dialog it opens, then answers it (None: act closes it).</summary>
         private Form Dialog<T>(string item, DialogResult result, Action<T> act = null) where T : Form
         {
             Task t = Ui.Click(frm, item);
@@ -101,7 +101,7 @@ namespace POS.Tests
             return dlg;
         }
 
-        /// <summary>Types the value into the grid cell (posted: it may open a dialog).</summary>
+        /// <summary>Types into the grid cell (posted: it may open a dialog).</summary>
         private Task Type(int row, string field, object value)
         {
             GridView gv = (GridView)Ui.Field(frm, "gvBill");
@@ -121,7 +121,7 @@ namespace POS.Tests
 
         private static string Bills(string field)
         {
-            return Convert.ToString(Db.Scalar("select group_concat(" + field + ") from t_Check c left join t_CheckDetail d on d.F_BillNum = c.F_BillNum"));
+            return Convert.ToString(Db.Scalar("select group_concat(" + field + ") from t_Check c left join t_CheckDetail d using (F_BillNum)"));
         }
 
         [Fact]
