@@ -78,6 +78,15 @@ namespace DevExpress.XtraGrid
         }
     }
 
+    // Mono parses an emptied cell as a number and refuses the edit: it is null.
+    internal class GridCell : DataGridViewTextBoxCell
+    {
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            return "".Equals(formattedValue) ? cellStyle.DataSourceNullValue : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+        }
+    }
+
     // The DataGridView inside a GridControl, in virtual mode: its cells read and write the view's rows (Mono's bound
     // DataGridView neither writes edits back nor follows list changes). Enter moves to the next column when asked.
     internal class GridGrid : DataGridView
@@ -320,7 +329,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 foreach (GridColumn c in Columns)
                 {
                     PropertyDescriptor pd = fields.Find(c.FieldName, true);
-                    DataGridViewColumn dc = pd != null && pd.PropertyType == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                    DataGridViewColumn dc = pd != null && pd.PropertyType == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn { CellTemplate = new GridCell() };
                     dc.Tag = c;
                     dc.ValueType = pd?.PropertyType;
                     dc.SortMode = DataGridViewColumnSortMode.Programmatic;
@@ -432,13 +441,20 @@ namespace DevExpress.XtraGrid.Views.Grid
             CheckFocus();
         }
 
+        bool pushing;
+
         internal void OnGridCellValuePushed(int row, int col, object value)
         {
             var c = Dgv.Columns[col].Tag as GridColumn;
             PropertyDescriptor field = c == null || row >= RowCount ? null : Fields.Find(c.FieldName, true);
-            if (field == null) return;
-            DataAccess.Write(field, list[row], value);
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, c, GetRowCellValue(row, c)));
+            if (field == null || pushing) return; // Mono commits the same edit again when a handler moves the focus
+            pushing = true;
+            try
+            {
+                DataAccess.Write(field, list[row], value);
+                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, c, GetRowCellValue(row, c)));
+            }
+            finally { pushing = false; }
             UpdateSummary();
         }
 

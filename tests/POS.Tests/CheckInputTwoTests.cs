@@ -148,6 +148,10 @@ namespace POS.Tests
         public void SaveIsRefusedWithoutStorageStyleOrCounts()
         {
             Form frm = Ui.Open("frmCheckInputTwo");
+            Task style = Ui.Post(() => Type(frm, 0, "F_StyleName", "P4"));
+            Assert.Contains("请先选择仓库", Ui.AnswerMsg(DialogResult.OK));
+            Ui.Wait(style);
+            Assert.Equal(DBNull.Value, Ui.Run(() => Grid(frm).GetRowCellValue(0, "F_StyleName")));
             Task save = Ui.Click(frm, "btSave");
             Assert.Contains("仓库不能为空", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(save);
@@ -156,7 +160,7 @@ namespace POS.Tests
             Assert.Contains("款式不能为空", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(save);
             Ui.Wait(Scan(frm, "P4G1M"));
-            Type(frm, 0, "F2", "0");
+            Type(frm, 0, "F2", "");
             save = Ui.Click(frm, "btSave");
             Assert.Contains("请录入盘点数", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(save);
