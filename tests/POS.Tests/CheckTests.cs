@@ -215,17 +215,24 @@ namespace POS.Tests
                 + " ('0001PI9003', now(), '0001', '01', 3, ''); insert into t_CheckInputDetail values (1, '0001PI9001', 'S001C1', 'Z1S', 3, ''),"
                 + " (2, '0001PI9001', 'S001C2', 'Z1S', 2, ''), (1, '0001PI9002', 'S001C1', 'Z1S', 1, ''), (1, '0001PI9003', 'S001C2', 'Z1L', 9, '')");
             Open();
-            Dialog<frmComCheck>("btnImport", DialogResult.None, com =>
+            frmCheck list = frm;
+            Task t = Ui.Click(frm, "btnImport");
+            Form com = Ui.WaitForm(f => f is frmComCheck);
+            Ui.Run(() =>
             {
                 GridView gv = (GridView)Ui.Field(com, "gvCheck");
                 gv.SetRowCellValue(1, "F_Sel", true);
                 gv.SetRowCellValue(2, "F_Sel", true);
-                ((Button)Ui.Field(com, "sbGen")).PerformClick();
             });
+            Ui.Click(com, "sbGen");
+            frm = (frmCheck)Ui.WaitForm(f => f is frmCheck && f != list);
             Assert.Equal("01", Edit("lupStorage"));
             Assert.Equal(new[] { "S001C1 S 5 4 -1 -99.00", "S001C2 S 0 2 2 198.00", "S001C1 M 8 0 -8 -792.00", "S001C2 L 3 0 -3 -297.00" }, Rows());
             Assert.Equal("数据保存成功！", Click("btSave", OK));
             Assert.Equal("第2次盘点 4", Bills("distinct c.F_Remark") + " " + Db.Scalar("select count(*) from t_CheckDetail"));
+            Ui.Run(() => frm.Close());
+            Ui.Wait(t);
+            frm = list;
         }
 
         [Fact]

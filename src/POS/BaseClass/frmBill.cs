@@ -195,7 +195,6 @@ namespace BaseClass
         private void ImportBill()
         {
             POS.frmComCheck frm = new POS.frmComCheck();
-            frm.frmParent = this;
             frm.ShowDialog(this);
             frm.Dispose();
         }

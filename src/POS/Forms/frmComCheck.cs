@@ -10,12 +10,11 @@ using POS.Class;
 namespace POS
 {
     /// <summary>
-    /// 盘点单的“导入”：列出仓库的盘点数据录入单，把勾选的单据按货品尺码汇总、对照账面数生成盘点单（frmCheck.GenCheck），
+    /// 盘点单的“导入”：列出仓库的盘点数据录入单，把勾选的单据按货品尺码汇总、对照账面数生成一张新盘点单（frmCheck.GenCheck，显示前生成），
     /// 未盘到的库存另列；“漏盘录入”以未盘到的库存新开一张录入单，关闭后刷新列表。
     /// </summary>
     public class frmComCheck : Form
     {
-        public Form frmParent;
         private LookUpEdit lupShop = new LookUpEdit();
         private LookUpEdit lupStorage = new LookUpEdit();
         private GridControl gcCheck = new GridControl();
@@ -103,9 +102,11 @@ namespace POS
                 + DialogKit.GoodsJoin("'" + DialogKit.Sql(lupShop.EditValue) + "'") + " left join t_StorageGoodsDetail t on t.F_StorageNum = '"
                 + sStorage + "' and t.F_GoodsNum = a.F_GoodsNum and t.F_SizeNum = a.F_SizeNum order by a.F_GoodsNum,s.AID");
             object oCheckNum = ((DataView)gcCheck.DataSource).Table.Compute("max(F_CheckNum)", "F_Sel = true");
-            frmCheck frm = (frmCheck)frmParent;
+            frmCheck frm = new frmCheck();
             frm.strCheckNum = Convert.ToString(oCheckNum);
             frm.GenCheck(dvQty.Table, NoCheck(sBills).Table.DataSet, lupStorage.EditValue.ToString());
+            frm.ShowDialog(this);
+            frm.Dispose();
             DialogResult = DialogResult.OK;
         }
 
