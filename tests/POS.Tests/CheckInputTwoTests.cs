@@ -145,7 +145,7 @@ namespace POS.Tests
         }
 
         [Fact]
-        public void SaveIsRefusedWithoutStorageStyleOrCounts()
+        public void NothingIsTakenOrSavedWithoutStorageStyleOrCounts()
         {
             Form frm = Ui.Open("frmCheckInputTwo");
             Task style = Ui.Post(() => Type(frm, 0, "F_StyleName", "P4"));
