@@ -14,15 +14,17 @@ namespace POS.Tests
     /// <summary>P1–P3: frmCheckInputList and frmCheckInput (shop 0001, storage 01, goods S001C1/S001C2 of the master data).</summary>
     public class CheckInputTests : IDisposable
     {
+        private const string Clean = "delete from t_LockCheck; delete from t_LockBrand; delete from t_MonthCheck; insert ignore into t_UserRight values ('admin', 'FCheckDataDel');";
+
         public CheckInputTests()
         {
             Ui.Start();
-            Db.Exec("delete from t_CheckInput; delete from t_Record; delete from t_LockCheck; delete from t_LockBrand");
+            Db.Exec(Clean + " delete from t_CheckInput; delete from t_Record");
         }
 
         public void Dispose()
         {
-            Db.Exec("insert ignore into t_UserRight values ('admin', 'FCheckDataDel')");
+            Db.Exec(Clean);
         }
 
         private static void Bill(string billNum, int qty)
@@ -164,6 +166,9 @@ namespace POS.Tests
             Assert.Contains("仓库不能为空！", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(scan);
             Assert.Contains("仓库不能为空！", Answered(frm, "btSave"));
+            Task style = Ui.Post(() => gv.SetRowCellValue(0, "F_StyleName", "S001"));
+            Assert.Contains("请先选择仓库！", Ui.AnswerMsg(DialogResult.OK));
+            Ui.Wait(style);
             Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").EditValue = "01");
             Ui.Wait(Key(barcode, Keys.Enter));
             Ui.Wait(Ui.Click(frm, "btAddRow"));
