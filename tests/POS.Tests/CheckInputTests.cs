@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -37,14 +36,7 @@ namespace POS.Tests
 
         private static string Rows(GridView gv, params string[] fields)
         {
-            return Ui.Run(() => string.Join("|", Enumerable.Range(0, gv.RowCount).Select(i => string.Join(" ", fields.Select(f => gv.GetRowCellValue(i, f))))));
-        }
-
-        /// <summary>Its KeyDown handlers run as for a real key.</summary>
-        private static Task Key(Control c, Keys key)
-        {
-            MethodInfo m = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
-            return Ui.Post(() => m.Invoke(c, new object[] { new KeyEventArgs(key) }));
+            return string.Join("|", Ui.Rows(gv, fields));
         }
 
         private static string Answered(Form frm, string item, DialogResult result = DialogResult.OK)
@@ -90,7 +82,7 @@ namespace POS.Tests
             Assert.Equal(0L, Db.Scalar("select count(*) from t_CheckInputDetail where F_BillNum = '0001PI0002'"));
             Assert.Equal("盘点数据录入列表 删除0001PI0002", Db.Scalar("select concat(F_Form, ' ', F_Action) from t_Record"));
 
-            Task help = Key(frm, Keys.F1);
+            Task help = Ui.Key(frm, Keys.F1);
             Assert.Contains("盘点数据录入列表：", Ui.Answer(f => f is frmHelpMe, DialogResult.Cancel));
             Ui.Wait(help);
             Ui.Close(frm);
@@ -120,7 +112,7 @@ namespace POS.Tests
             foreach (string code in new[] { "6900000000018", "6900000000018", "6900000000025" })
             {
                 Ui.Run(() => barcode.Text = code);
-                Ui.Wait(Key(barcode, Keys.Enter));
+                Ui.Wait(Ui.Key(barcode, Keys.Enter));
             }
             Assert.Equal("S001C1 S 2 99.00|S001C1 M 1 99.00", Rows(gv, "F_GoodsNum", "F_SizeName", "F_Qty", "F_Price"));
 
@@ -162,7 +154,7 @@ namespace POS.Tests
             GridView gv = F<GridView>(frm, "gvBill");
             TextEdit barcode = F<TextEdit>(frm, "txtBarCode");
             Ui.Run(() => barcode.Text = "6900000000018");
-            Task scan = Key(barcode, Keys.Enter);
+            Task scan = Ui.Key(barcode, Keys.Enter);
             Assert.Contains("仓库不能为空！", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(scan);
             Assert.Contains("仓库不能为空！", Answered(frm, "btSave"));
@@ -170,7 +162,7 @@ namespace POS.Tests
             Assert.Contains("请先选择仓库！", Ui.AnswerMsg(DialogResult.OK));
             Ui.Wait(style);
             Ui.Run(() => F<LookUpEdit>(frm, "lupStorage").EditValue = "01");
-            Ui.Wait(Key(barcode, Keys.Enter));
+            Ui.Wait(Ui.Key(barcode, Keys.Enter));
             Ui.Wait(Ui.Click(frm, "btAddRow"));
             Assert.Contains("款式不能为空！", Answered(frm, "btSave"));
             Ui.Wait(Ui.Click(frm, "btDelRow"));

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -75,11 +74,8 @@ namespace POS.Tests
         private static Task Scan(Form frm, string code)
         {
             TextEdit bar = (TextEdit)Ui.Field(frm, "txtBarCode");
-            return Ui.Post(() =>
-            {
-                bar.Text = code;
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar.Controls[0], new object[] { new KeyEventArgs(Keys.Enter) });
-            });
+            Ui.Run(() => bar.Text = code);
+            return Ui.Key(bar.Controls[0], Keys.Enter);
         }
 
         /// <summary>Opens bill P4PI0001 (P4G1: S 3, XL 5).</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -57,12 +56,8 @@ namespace POS.Tests
         private Task Scan(string code)
         {
             TextEdit txt = (TextEdit)Ui.Field(frm, "txtBarCode");
-            return Ui.Post(() => { txt.Text = code; Key(txt, Keys.Enter); });
-        }
-
-        private static void Key(Control c, Keys key)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { new KeyEventArgs(key) });
+            Ui.Run(() => txt.Text = code);
+            return Ui.Key(txt, Keys.Enter);
         }
 
         /// <summary>The bill's rows as "goods size book counted odd money".</summary>
@@ -74,7 +69,7 @@ namespace POS.Tests
         private static string[] Rows(object grid, params string[] fields)
         {
             GridView gv = grid as GridView ?? (GridView)((GridControl)grid).MainView;
-            return Ui.Run(() => Enumerable.Range(0, gv.RowCount).Select(i => string.Join(" ", fields.Select(f => gv.GetRowCellValue(i, f)))).ToArray());
+            return Ui.Rows(gv, fields);
         }
 
         /// <summary>Clicks the item, answers the message boxes in turn and returns their messages.</summary>
@@ -275,7 +270,7 @@ namespace POS.Tests
             });
             Assert.Equal(new[] { "S001C1 M 8 1 -7 -693.00", "S001C2 L 3 1 -2 -198.00" }, Rows());
             Dialog<frmGoods>("sbBarCode", DialogResult.Cancel);
-            Task t = Ui.Post(() => Key(frm, Keys.F1));
+            Task t = Ui.Key(frm, Keys.F1);
             Assert.Contains("盘点单：", Ui.Answer(f => f is frmHelpMe, DialogResult.Cancel));
             Ui.Wait(t);
         }

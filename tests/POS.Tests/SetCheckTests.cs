@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -89,8 +88,7 @@ namespace POS.Tests
             Assert.Equal("S001C1 Z1M 2", Db.Scalar("select group_concat(concat_ws(' ', F_GoodsNum, F_SizeNum, F_Num)) from t_StorageGoodsLock where F_ShopNum = '0002' and F_StorageNum = '02'").ToString());
 
             Ui.Run(() => gv.FocusedRowHandle = gv.LocateByValue(0, gv.Columns["F_BrandNum"], "P6B"));
-            Task del = Ui.Post(() => typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(gc.Controls[0], new object[] { new KeyEventArgs(Keys.Delete) }));
+            Task del = Ui.Key(gc.Controls[0], Keys.Delete);
             Assert.Contains("真的要移除选定品牌吗？", Ui.AnswerMsg(DialogResult.Yes));
             Ui.Wait(del);
             Assert.Equal("B01 B01", Ui.Run(() => gv.RowCount == 1 ? gv.GetRowCellValue(0, "F_BrandNum") : null) + " "
