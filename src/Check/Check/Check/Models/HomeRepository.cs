@@ -5,28 +5,23 @@ namespace Check.Models
     {
         public System.Collections.Generic.List<Models.PHP> Courses()
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.PHPs orderby q.Id select q).ToList();
+            return new DBMSEntities().PHPs.ToList();
         }
         public System.Collections.Generic.List<Models.IPhone> Iphone()
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.IPhones orderby q.Id select q).ToList();
+            return new DBMSEntities().IPhones.ToList();
         }
         public System.Collections.Generic.List<Models.Android> Android()
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.Androids orderby q.Id select q).ToList();
+            return new DBMSEntities().Androids.ToList();
         }
         public System.Collections.Generic.List<Models.JavaScript> CoursesJS()
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.JavaScripts orderby q.Id select q).ToList();
+            return new DBMSEntities().JavaScripts.ToList();
         }
         public System.Collections.Generic.List<Models.Java> CoursesJava()
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.Javas orderby q.Id select q).ToList();
+            return new DBMSEntities().Javas.ToList();
         }
         public System.Collections.Generic.List<Models.Java> Index()
         {

@@ -5,8 +5,7 @@ namespace Check.Models
     {
         public string Search(string search)
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.Signups where q.FName.Contains(search) select q.Email).FirstOrDefault();
+            return (from q in new DBMSEntities().Signups where q.FName.Contains(search) select q.Email).FirstOrDefault();
         }
         public bool AfterSignup(Signup obj)
         {
@@ -23,8 +22,7 @@ namespace Check.Models
         }
         public string AfterLogin(Signup obj)
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.Signups
+            return (from q in new DBMSEntities().Signups
                     where q.Email == obj.Email && q.Password == obj.Password
                     select q.Email).FirstOrDefault();
         }
@@ -40,13 +38,11 @@ namespace Check.Models
         }
         public Signup SearchByFName(string FName)
         {
-            DBMSEntities context = new DBMSEntities();
-            return context.Signups.FirstOrDefault(q => q.FName == FName);
+            return new DBMSEntities().Signups.FirstOrDefault(q => q.FName == FName);
         }
         public System.Collections.Generic.List<string> Signup()
         {
-            DBMSEntities context = new DBMSEntities();
-            return (from q in context.Signups select q.Email).ToList();
+            return (from q in new DBMSEntities().Signups select q.Email).ToList();
         }
     }
 }
