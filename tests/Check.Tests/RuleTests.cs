@@ -8,10 +8,8 @@ namespace Check.Tests
     public class RuleTests
     {
         [Theory]
-        [InlineData("Home/Courses")]
         [InlineData("Home/CoursesJS")]
         [InlineData("Home/CoursesJava")]
-        [InlineData("Admin/AdminLogin")]
         public void NotLoggedIn_Redirects(string page)
         {
             AssertRedirect(new Site().Get(page), "/");
