@@ -133,9 +133,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
-        public int FocusedRowHandle { get; }
     }
 
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
@@ -248,7 +245,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         DataGridView Dgv { get { return GridControl?.Grid; } }
         public int RowCount { get { return list == null ? 0 : list.Count; } }
-        public int DataRowCount { get { return RowCount; } }
 
         public override void BeginInit() { initializing++; }
         public override void EndInit() { if (initializing > 0) initializing--; Bind(); }
@@ -312,9 +308,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             int now = FocusedRowHandle;
             SyncCurrentCell();
             if (now == focused) return;
-            int prev = focused;
             focused = now;
-            FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
+            FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs());
         }
 
         internal void BuildGridColumns()
@@ -490,7 +485,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         object RowObject(int rowHandle) { return list != null && rowHandle >= 0 && rowHandle < list.Count ? list[rowHandle] : null; }
         public DataRow GetDataRow(int rowHandle) { return (RowObject(rowHandle) as DataRowView)?.Row; }
-        public DataRow GetFocusedDataRow() { return GetDataRow(FocusedRowHandle); }
 
         public object GetRowCellValue(int rowHandle, string fieldName)
         {
@@ -529,7 +523,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public void MoveFirst() { FocusedRowHandle = 0; }
-        public void MoveNext() { MoveBy(1); }
         public void MoveBy(int delta) { FocusedRowHandle = Math.Max(0, FocusedRowHandle) + delta; }
 
         public void DeleteRow(int rowHandle)
@@ -550,14 +543,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public void PostEditor() { Dgv?.EndEdit(); }
-        public void CloseEditor() { PostEditor(); }
         public void UpdateCurrentRow() { PostEditor(); list?.EndEdit(); }
-
-        public void RefreshData()
-        {
-            list?.ResetBindings(false);
-            UpdateSummary();
-        }
 
         public void UpdateSummary()
         {

@@ -17,7 +17,6 @@ namespace DevExpress.Utils
     [Serializable]
     public class ImageCollectionStreamer
     {
-        public ImageList Images { get; } = new ImageList();
     }
 
     // A collection that tells its owner when it changes.
