@@ -67,8 +67,6 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item) { Item = item; }
-        public BarItem Item { get; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -87,7 +85,6 @@ namespace DevExpress.XtraBars
         public Image Glyph { get { return Button.Image; } set { Button.Image = value; ApplyPaintStyle(); } }
         public int Id { get; set; }
         public string Name { get { return Button.Name; } set { Button.Name = value; } }
-        public BarManager Manager { get; internal set; }
         public bool Enabled { get { return enabled; } set { enabled = value; Button.Enabled = value; } }
         public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; ApplyPaintStyle(); } }
 
@@ -106,22 +103,12 @@ namespace DevExpress.XtraBars
         public void PerformClick()
         {
             if (!enabled || visibility == BarItemVisibility.Never) return;
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this));
-            Manager?.OnItemClick(this);
+            ItemClick?.Invoke(this, new ItemClickEventArgs());
         }
     }
 
     public class BarButtonItem : BarItem
     {
-        public BarButtonItem() { }
-        public BarButtonItem(BarManager manager, string caption) { Caption = caption; manager.Items.Add(this); }
-    }
-
-    public class BarItems : ChangeCollection<BarItem>
-    {
-        readonly BarManager manager;
-        internal BarItems(BarManager manager) { this.manager = manager; }
-        protected override void InsertItem(int index, BarItem item) { item.Manager = manager; base.InsertItem(index, item); }
     }
 
     // One toolbar of a BarManager, docked at the top of the manager's form.
@@ -131,21 +118,14 @@ namespace DevExpress.XtraBars
 
         public Bar(BarManager manager, string barName)
         {
-            BarName = barName;
             Strip.Name = barName;
             manager.Bars.Add(this);
         }
 
-        public string BarName { get; set; }
-        public BarManager Manager { get; internal set; }
-
         public void AddItem(BarItem item)
         {
-            if (Manager != null && !Manager.Items.Contains(item)) Manager.Items.Add(item);
             Strip.Items.Add(item.Button);
         }
-
-        public void AddItems(BarItem[] items) { foreach (BarItem item in items) AddItem(item); }
     }
 
     public class Bars : ChangeCollection<Bar>
@@ -155,7 +135,6 @@ namespace DevExpress.XtraBars
 
         protected override void InsertItem(int index, Bar bar)
         {
-            bar.Manager = manager;
             base.InsertItem(index, bar);
             manager.Host(bar);
         }
@@ -165,11 +144,9 @@ namespace DevExpress.XtraBars
     {
         Control form;
 
-        public BarManager() { Items = new BarItems(this); Bars = new Bars(this); }
+        public BarManager() { Bars = new Bars(this); }
         public BarManager(IContainer container) : this() { container.Add(this); }
-        public BarItems Items { get; }
         public Bars Bars { get; }
-        public event ItemClickEventHandler ItemClick;
 
         public Control Form
         {
@@ -183,7 +160,5 @@ namespace DevExpress.XtraBars
             form.Controls.Add(bar.Strip);
             bar.Strip.SendToBack();
         }
-
-        internal void OnItemClick(BarItem item) { ItemClick?.Invoke(this, new ItemClickEventArgs(item)); }
     }
 }
