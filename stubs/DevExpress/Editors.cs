@@ -35,17 +35,12 @@ namespace DevExpress.XtraEditors.Controls
         public LookUpColumnInfo(string fieldName, string caption, int width, FormatType formatType, string formatString,
             bool visible, HorzAlignment alignment, ColumnSortOrder sortOrder)
         {
-            FieldName = fieldName; Caption = caption; Width = width; FormatType = formatType; FormatString = formatString;
-            Visible = visible; Alignment = alignment; SortOrder = sortOrder;
+            FieldName = fieldName; Caption = caption; Width = width; Visible = visible;
         }
         public string FieldName { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; }
-        public FormatType FormatType { get; set; }
-        public string FormatString { get; set; }
         public bool Visible { get; set; }
-        public HorzAlignment Alignment { get; set; }
-        public ColumnSortOrder SortOrder { get; set; }
     }
 
     public class LookUpColumnInfoCollection : ChangeCollection<LookUpColumnInfo> { }
