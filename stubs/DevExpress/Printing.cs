@@ -52,10 +52,8 @@ namespace DevExpress.XtraPrinting
         public void PrintDlg()
         {
             List<DataTable> tables = GetTables();
-            if (PrinterSettings.InstalledPrinters.Count == 0) { PrintPreview.Show(tables, "打印预览"); return; }
-            using (PrintDocument doc = PrintPreview.CreateDocument(tables, FitWidth, CustomPaperSize))
-            using (var dialog = new PrintDialog { Document = doc, UseEXDialog = true })
-                if (dialog.ShowDialog() == DialogResult.OK) doc.Print();
+            if (PrinterSettings.InstalledPrinters.Count == 0) PrintPreview.Show(tables, "打印预览");
+            else PrintPreview.Print(tables, FitWidth, CustomPaperSize);
         }
     }
 
@@ -111,7 +109,11 @@ namespace DevExpress.XtraPrinting
                     tabs.TabPages.Add(page);
                 }
                 var bar = new ToolStrip { Dock = DockStyle.Top };
-                bar.Items.Add("打印", null, (s, e) => Print(tables));
+                bar.Items.Add("打印", null, (s, e) =>
+                {
+                    if (PrinterSettings.InstalledPrinters.Count == 0) MessageBox.Show("没有安装打印机。");
+                    else Print(tables, true, Size.Empty);
+                });
                 bar.Items.Add("关闭", null, (s, e) => form.Close());
                 form.Controls.Add(tabs);
                 form.Controls.Add(bar);
@@ -120,15 +122,14 @@ namespace DevExpress.XtraPrinting
             }
         }
 
-        static void Print(List<DataTable> tables)
+        public static void Print(List<DataTable> tables, bool fitWidth, Size paper)
         {
-            if (PrinterSettings.InstalledPrinters.Count == 0) { MessageBox.Show("没有安装打印机。"); return; }
-            using (PrintDocument doc = CreateDocument(tables, true, Size.Empty))
+            using (PrintDocument doc = CreateDocument(tables, fitWidth, paper))
             using (var dialog = new PrintDialog { Document = doc, UseEXDialog = true })
                 if (dialog.ShowDialog() == DialogResult.OK) doc.Print();
         }
 
-        public static PrintDocument CreateDocument(List<DataTable> tables, bool fitWidth, Size paper)
+        static PrintDocument CreateDocument(List<DataTable> tables, bool fitWidth, Size paper)
         {
             var lines = new List<string[]>();
             foreach (DataTable table in tables)
