@@ -17,7 +17,7 @@ namespace POS.Tests
         {
             Ui.Start();
             Clean();
-            Db.Exec("insert into t_Style values ('P4S', 'P4款'), ('P4T', 'P4裤'); insert into t_SizeGroup values ('P4Z', 'P4尺码');"
+            Db.Exec("insert into t_Style values ('P4S', 'P4款'), ('P4T', 'P4裤');"
                 + " insert into t_Size (AID, F_SizeNum, F_SizeName, F_SizeGroupNum) values (403, 'P4ZX', 'XL', 'P4Z'), (401, 'P4ZS', 'S', 'P4Z'), (402, 'P4ZM', 'M', 'P4Z');"
                 + " insert into t_Goods values ('P4G1', 'P4红', 'B01', 'T1', 'P4S', 'C1', 'U1', 'P4Z'), ('P4G2', 'P4白', 'B01', 'T1', 'P4T', 'C2', 'U1', 'P4Z');"
                 + " insert into t_GoodsDetail values ('P4G1M', 'P4G1', 'P4ZM');"
@@ -34,7 +34,7 @@ namespace POS.Tests
             Db.Exec("delete from t_CheckInput where F_BillNum in (select F_BillNum from t_CheckInputDetail where F_GoodsNum like 'P4%');"
                 + " delete from t_CheckInput where F_BillNum like 'P4%'; delete from t_GoodsPrice where F_GoodsNum like 'P4%';"
                 + " delete from t_GoodsDetail where F_GoodsNum like 'P4%'; delete from t_Goods where F_GoodsNum like 'P4%';"
-                + " delete from t_Size where F_SizeNum like 'P4%'; delete from t_SizeGroup where F_SizeGroupNum like 'P4%'; delete from t_Style where F_StyleNum like 'P4%'");
+                + " delete from t_Size where F_SizeNum like 'P4%'; delete from t_Style where F_StyleNum like 'P4%'");
         }
 
         private static GridView Grid(Form frm)

@@ -19,7 +19,6 @@ namespace POS.Tests
             Ui.Start();
             Clean();
             Db.Exec("insert into t_Style values ('P7S', 'P7款'); insert into t_Color values ('P7C1', 'P7红'), ('P7C2', 'P7白');"
-                + " insert into t_SizeGroup values ('P7Z', '裤子尺码');"
                 + " insert into t_Size (AID, F_SizeNum, F_SizeName, F_SizeGroupNum) values (703, 'P7Z3', '30', 'P7Z'), (701, 'P7Z1', '28', 'P7Z'), (702, 'P7Z2', '29', 'P7Z');"
                 + " insert into t_Goods values ('P7G1', '裤红', 'B01', 'T1', 'P7S', 'P7C1', 'U1', 'P7Z'), ('P7G2', '裤白', 'B01', 'T1', 'P7S', 'P7C2', 'U1', 'P7Z');"
                 + " insert into t_StorageGoodsDetail values ('0001', '01', 'P7G1', 'P7Z1', 4), ('0001', '01', 'P7G1', 'P7Z3', 6),"
@@ -38,7 +37,7 @@ namespace POS.Tests
         private static void Clean()
         {
             Db.Exec("delete from t_StorageGoodsDetail where F_GoodsNum like 'P7%'; delete from t_Goods where F_GoodsNum like 'P7%';"
-                + " delete from t_Size where F_SizeNum like 'P7%'; delete from t_SizeGroup where F_SizeGroupNum like 'P7%';"
+                + " delete from t_Size where F_SizeNum like 'P7%';"
                 + " delete from t_Color where F_ColorNum like 'P7%'; delete from t_Style where F_StyleNum like 'P7%'");
         }
 

@@ -9,7 +9,6 @@ insert into t_Type values ('T1', 'T恤', 'G1');
 insert into t_Style values ('S001', 'S001');
 insert into t_Color values ('C1', '黑色'), ('C2', '白色');
 insert into t_Unit values ('U1', '件');
-insert into t_SizeGroup values ('Z1', '上衣尺码');
 insert into t_Size (F_SizeNum, F_SizeName, F_SizeGroupNum) values ('Z1S', 'S', 'Z1'), ('Z1M', 'M', 'Z1'), ('Z1L', 'L', 'Z1');
 insert into t_Goods values ('S001C1', 'T恤黑', 'B01', 'T1', 'S001', 'C1', 'U1', 'Z1'), ('S001C2', 'T恤白', 'B01', 'T1', 'S001', 'C2', 'U1', 'Z1');
 insert into t_GoodsDetail values ('6900000000018', 'S001C1', 'Z1S'), ('6900000000025', 'S001C1', 'Z1M'), ('6900000000032', 'S001C1', 'Z1L'),

@@ -13,7 +13,6 @@ create table t_Type (F_TypeNum varchar(20) primary key, F_TypeName varchar(50), 
 create table t_Style (F_StyleNum varchar(20) primary key, F_StyleName varchar(50));
 create table t_Color (F_ColorNum varchar(20) primary key, F_ColorName varchar(50));
 create table t_Unit (F_UnitNum varchar(20) primary key, F_UnitName varchar(20));
-create table t_SizeGroup (F_SizeGroupNum varchar(20) primary key, F_SizeGroupName varchar(50));
 -- AID is the key, so that a select without order by (frmCheckPre) reads the sizes in AID order too.
 create table t_Size (AID int auto_increment primary key, F_SizeNum varchar(20) not null unique, F_SizeName varchar(20),
   F_SizeGroupNum varchar(20));
