@@ -123,8 +123,7 @@ namespace DevExpress.XtraGrid.Views.Base
 {
     public class CellValueChangedEventArgs : EventArgs
     {
-        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
-        public int RowHandle { get; }
+        public CellValueChangedEventArgs(GridColumn column, object value) { Column = column; Value = value; }
         public GridColumn Column { get; }
         public object Value { get; }
     }
@@ -447,7 +446,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             try
             {
                 DataAccess.Write(field, list[row], value);
-                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, c, GetRowCellValue(row, c)));
+                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(c, GetRowCellValue(row, c)));
             }
             finally { pushing = false; }
             UpdateSummary();
@@ -504,7 +503,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             PropertyDescriptor pd = row == null ? null : Fields.Find(fieldName, true);
             if (pd == null) return;
             pd.SetValue(row, value ?? DBNull.Value);
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(column, value));
             UpdateSummary();
         }
 
