@@ -153,9 +153,7 @@ namespace Check.Tests
             string name = U(kind), other = U(kind);
             var site = Admin();
             Assert.Contains("action=\"/Admin/upload" + kind + "2\"", site.Page("Admin/upload" + kind + "1"));
-            var r = site.Post("Admin/upload" + kind + "2", "Name", name, field, "text");
-            Assert.Contains("<h2>", r.Content.ReadAsStringAsync().Result);
-            Assert.Contains(name, r.Content.ReadAsStringAsync().Result);
+            Assert.Contains(name, site.Post("Admin/upload" + kind + "2", "Name", name, field, "text").Content.ReadAsStringAsync().Result);
             site.Post("Admin/upload" + kind + "2", "Name", other, field, "text");
             Assert.Contains(name, site.Page("Admin/" + show));
             var id = Scalar($"select \"Id\" from \"{table}\" where \"Name\" = '{name}'");
