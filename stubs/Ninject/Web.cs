@@ -18,8 +18,7 @@ namespace Ninject.Web.Common
         public void Initialize(Func<IKernel> createKernelCallback)
         {
             kernel = createKernelCallback();
-            var k = kernel;
-            DependencyResolver.SetResolver(k.TryGet, k.GetAll);
+            DependencyResolver.SetResolver(kernel.TryGet, kernel.GetAll);
         }
         public void ShutDown()
         {
