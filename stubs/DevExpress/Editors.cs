@@ -241,7 +241,7 @@ namespace DevExpress.XtraEditors
             Box.MouseDown += (s, e) => { if (HasPopup && TextLocked) ShowPopup(); };
             if (HasPopup)
             {
-                var drop = new Button { Dock = DockStyle.Right, Width = 20, FlatStyle = FlatStyle.Flat, Text = "▼" };
+                var drop = new SimpleButton { Dock = DockStyle.Right, Width = 20, FlatStyle = FlatStyle.Flat, Text = "▼" };
                 drop.Click += (s, e) => ShowPopup();
                 Host(drop);
             }
@@ -502,8 +502,21 @@ namespace DevExpress.XtraEditors
 
     public class SimpleButton : Button
     {
+        bool painting;
         public SimpleButton() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        // Mono's Button draws no caption on a button lower than its text line (frmCheck's 49x20 漏盘/复盘):
+        // the button is painted without it, and the caption is drawn here however small the button is.
+        public override string Text { get { return painting ? "" : base.Text; } set { base.Text = value; } }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            painting = true;
+            try { base.OnPaint(e); }
+            finally { painting = false; }
+            TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+        }
     }
 
     public class LabelControl : Label { public LabelControl() { AutoSize = true; } }
