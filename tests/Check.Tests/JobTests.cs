@@ -1,4 +1,5 @@
 using System.IO;
+using System.Net;
 using System.Linq;
 using System.Text;
 using Check.Models;
@@ -27,6 +28,7 @@ namespace Check.Tests
             string email = U("e") + "@x.example";
             AssertRedirect(new Site().Post("Signup/AfterSignup", "FName", "Ann", "Email", email, "Password", "pw"), "/Signup/Login");
             Assert.Equal("Ann", Scalar($"select \"FName\" from \"Signups\" where \"Email\" = '{email}'"));
+            Assert.NotEqual("pw", Scalar($"select \"Password\" from \"Signups\" where \"Email\" = '{email}'"));
         }
 
         [Fact]
@@ -82,11 +84,14 @@ namespace Check.Tests
         [Fact]
         public void W8_VideoDownloadGivesTheFileBytes()
         {
-            string file = Path.GetTempFileName();
-            File.WriteAllBytes(file, Encoding.ASCII.GetBytes("video bytes"));
-            var r = new Site().Get("Home/GetAudioFile?Video=" + file);
+            string video = "/Content/Video/" + U("v") + ".mp4", outside = Path.GetTempFileName();
+            File.WriteAllBytes(Repo + "/src/Check" + video, Encoding.ASCII.GetBytes("video bytes"));
+            var r = new Site().Get("Home/GetAudioFile?Video=" + video);
             Assert.Equal("video/mpeg", r.Content.Headers.ContentType.MediaType);
             Assert.Equal("video bytes", r.Content.ReadAsStringAsync().Result);
+            File.Delete(Repo + "/src/Check" + video);
+            File.WriteAllBytes(outside, Encoding.ASCII.GetBytes("other bytes"));
+            Assert.NotEqual(HttpStatusCode.OK, new Site().Get("Home/GetAudioFile?Video=" + outside).StatusCode);
         }
 
         [Fact]

@@ -35,5 +35,24 @@ namespace Check.Tests
             Assert.False(File.Exists(Repo + "/src/Check/Content/Video/" + name));
             Assert.Equal(0L, Scalar($"select count(*) from \"Javas\" where \"Video\" like '%{name}'"));
         }
+
+        [Theory]
+        [InlineData("ADCourse", "DeleteCourse", "Courses")]
+        [InlineData("uploadAndroid2", "DeleteAndroid", "Androids")]
+        [InlineData("uploadIPhone2", "DeleteIphone", "IPhones")]
+        [InlineData("uploadJava2", "DeleteJava", "Javas")]
+        [InlineData("uploadPHP2", "DeletePHP", "PHPs")]
+        [InlineData("uploadDotNet2", "DeleteDotnet", "DotNets")]
+        public void NotAdmin_CannotAddOrDelete(string add, string delete, string table)
+        {
+            string name = U("n"), kept = U("n");
+            var site = LoggedIn(U("e") + "@x.example");
+            AssertRedirect(site.Post("Admin/" + add, "Name", name), "/");
+            Assert.Equal(0L, Scalar($"select count(*) from \"{table}\" where \"Name\" = '{name}'"));
+            Admin().Post("Admin/" + add, "Name", kept);
+            var id = Scalar($"select \"Id\" from \"{table}\" where \"Name\" = '{kept}'");
+            AssertRedirect(site.Get("Admin/" + delete + "/" + id), "/");
+            Assert.Equal(1L, Scalar($"select count(*) from \"{table}\" where \"Id\" = {id}"));
+        }
     }
 }

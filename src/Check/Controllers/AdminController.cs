@@ -30,6 +30,10 @@ namespace Check.Controllers
         }
         public ActionResult ADCourse(Course obj)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             Db.Courses.Add(obj);
             Db.SaveChanges();
@@ -42,6 +46,10 @@ namespace Check.Controllers
         }
         public ActionResult DeleteCourse(int Id)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities db = new DBMSEntities();
 
             DBMSEntities Db = new DBMSEntities();
@@ -71,7 +79,7 @@ namespace Check.Controllers
             obj.Video = fileName;
             Db.Javas.Add(obj);
             Db.SaveChanges();
-            return RedirectToAction("JavaVideos", Db.Javas.ToList());
+            return RedirectToAction("JavaVideos");
         }
 
 
@@ -94,7 +102,7 @@ namespace Check.Controllers
             obj.Video = fileName;
             Db.JavaScripts.Add(obj);
             Db.SaveChanges();
-            return RedirectToAction("JSVideos", Db.JavaScripts.ToList());
+            return RedirectToAction("JSVideos");
         }
 
         public ActionResult PHPUploadVideo()
@@ -116,7 +124,7 @@ namespace Check.Controllers
             obj.Video = fileName;
             Db.PHPs.Add(obj);
             Db.SaveChanges();
-            return RedirectToAction("PHPVideos", Db.PHPs.ToList());
+            return RedirectToAction("PHPVideos");
         }
 
         public ActionResult DeleteJavaVideos(Java obj)
@@ -186,6 +194,10 @@ namespace Check.Controllers
         }
         public ActionResult uploadAndroid2(Android obj)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             Db.Androids.Add(obj);
             Db.SaveChanges();
@@ -198,6 +210,10 @@ namespace Check.Controllers
         }
         public ActionResult uploadIPhone2(IPhone obj)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             Db.IPhones.Add(obj);
             Db.SaveChanges();
@@ -215,6 +231,10 @@ namespace Check.Controllers
         }
         public ActionResult DeleteAndroid(int id)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             var data = Db.Androids.First(it => it.Id == id);
             Db.Androids.Remove(data);
@@ -223,6 +243,10 @@ namespace Check.Controllers
         }
         public ActionResult DeleteIphone(int id)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             var data = Db.IPhones.First(it => it.Id == id);
             Db.IPhones.Remove(data);
@@ -236,6 +260,10 @@ namespace Check.Controllers
         }
         public ActionResult DeletePHP(int id)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             var data = Db.PHPs.First(it => it.Id == id);
             Db.PHPs.Remove(data);
@@ -249,6 +277,10 @@ namespace Check.Controllers
         }
         public ActionResult DeleteDotnet(int id)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             var data = Db.DotNets.First(it => it.Id == id);
             Db.DotNets.Remove(data);
@@ -262,6 +294,10 @@ namespace Check.Controllers
         }
         public ActionResult DeleteJava(int id)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             var data = Db.Javas.First(it => it.Id == id);
             Db.Javas.Remove(data);
@@ -274,6 +310,10 @@ namespace Check.Controllers
         }
         public ActionResult uploadJava2(Java obj)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             Db.Javas.Add(obj);
             Db.SaveChanges();
@@ -285,6 +325,10 @@ namespace Check.Controllers
         }
         public ActionResult uploadPHP2(PHP obj)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             Db.PHPs.Add(obj);
             Db.SaveChanges();
@@ -296,6 +340,10 @@ namespace Check.Controllers
         }
         public ActionResult uploadDotNet2(DotNet obj)
         {
+            if ((Session["Email"] as string) != "admin@site.example")
+            {
+                return RedirectToAction("Index", "Home");
+            }
             DBMSEntities Db = new DBMSEntities();
             Db.DotNets.Add(obj);
             Db.SaveChanges();

@@ -73,6 +73,7 @@ namespace Check.Controllers
         [HttpGet]
         public ActionResult GetAudioFile(string Video)
         {
+            Video = Server.MapPath("~/Content/Video/" + Path.GetFileName(Video));
             byte[] bytes = new byte[0];
             using (FileStream fs = new FileStream(Video, FileMode.Open, FileAccess.Read))
             {

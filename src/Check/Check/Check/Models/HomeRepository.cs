@@ -5,23 +5,28 @@ namespace Check.Models
     {
         public System.Collections.Generic.List<Models.PHP> Courses()
         {
-            return new DBMSEntities().PHPs.ToList();
+            using (DBMSEntities context = new DBMSEntities())
+                return context.PHPs.ToList();
         }
         public System.Collections.Generic.List<Models.IPhone> Iphone()
         {
-            return new DBMSEntities().IPhones.ToList();
+            using (DBMSEntities context = new DBMSEntities())
+                return context.IPhones.ToList();
         }
         public System.Collections.Generic.List<Models.Android> Android()
         {
-            return new DBMSEntities().Androids.ToList();
+            using (DBMSEntities context = new DBMSEntities())
+                return context.Androids.ToList();
         }
         public System.Collections.Generic.List<Models.JavaScript> CoursesJS()
         {
-            return new DBMSEntities().JavaScripts.ToList();
+            using (DBMSEntities context = new DBMSEntities())
+                return context.JavaScripts.ToList();
         }
         public System.Collections.Generic.List<Models.Java> CoursesJava()
         {
-            return new DBMSEntities().Javas.ToList();
+            using (DBMSEntities context = new DBMSEntities())
+                return context.Javas.ToList();
         }
         public System.Collections.Generic.List<Models.Java> Index()
         {

@@ -5,7 +5,7 @@ namespace Check.Models
     {
         public System.Collections.Generic.List<Models.DotNet> DotNet()
         {
-            DBMSEntities context = new DBMSEntities();
+            using (DBMSEntities context = new DBMSEntities())
             {
                 var result = (
                     from q in context.DotNets
@@ -15,7 +15,7 @@ namespace Check.Models
         }
         public System.Collections.Generic.List<Models.Java> Java()
         {
-            DBMSEntities context = new DBMSEntities();
+            using (DBMSEntities context = new DBMSEntities())
             {
                 var result = (
                     from q in context.Javas
@@ -25,7 +25,7 @@ namespace Check.Models
         }
         public System.Collections.Generic.List<Models.PHP> PHP()
         {
-            DBMSEntities context = new DBMSEntities();
+            using (DBMSEntities context = new DBMSEntities())
             {
                 var result = (
                     from q in context.PHPs
@@ -35,16 +35,20 @@ namespace Check.Models
         }
         public System.Collections.Generic.List<Models.Comment> Service()
         {
-            DBMSEntities context = new DBMSEntities();
-            var result = context.Comments.ToList();
-            return result;
+            using (DBMSEntities context = new DBMSEntities())
+            {
+                var result = context.Comments.ToList();
+                return result;
+            }
         }
         public bool AddedComment(Comment obj)
         {
-            DBMSEntities context = new DBMSEntities();
-            context.Comments.Add(obj);
-            context.SaveChanges();
-            return true;
+            using (DBMSEntities context = new DBMSEntities())
+            {
+                context.Comments.Add(obj);
+                context.SaveChanges();
+                return true;
+            }
         }
     }
 }
