@@ -449,7 +449,7 @@ namespace POS
             string strFileName, strShopID, strSql, strBarCode;
             POS.ReportClass.WaitFrm myWait;
             Class.Base myBase;
-            StreamReader objSr;
+            StreamReader objSr = null;
             System.Data.DataSet myDs;
             System.Data.DataTable dtSource;
             System.Data.DataRow dr;
@@ -537,6 +537,8 @@ namespace POS
             }
             finally
             {
+                if (objSr != null)
+                    objSr.Dispose();
                 ShowCheckBarNo();
                 myWait.Dispose();
             }
@@ -550,7 +552,7 @@ namespace POS
             binMaster.EndEdit();
             POS.ReportClass.WaitFrm myWait;
             Class.Base myBase;
-            StreamReader objSr;
+            StreamReader objSr = null;
             string[] strLine;
             DateTime dt1;
             string yy, mm, dd;
@@ -662,6 +664,8 @@ namespace POS
             }
             finally
             {
+                if (objSr != null)
+                    objSr.Dispose();
                 ShowCheckBarNo();
                 myWait.Dispose();
             }
@@ -675,7 +679,7 @@ namespace POS
             binMaster.EndEdit();
             POS.ReportClass.WaitFrm myWait;
             Class.Base myBase;
-            StreamReader objSr;
+            StreamReader objSr = null;
             string[] strLine;
             System.Data.DataSet myDs;
             System.Data.DataTable dtSource;
@@ -768,6 +772,8 @@ namespace POS
             }
             finally
             {
+                if (objSr != null)
+                    objSr.Dispose();
                 ShowCheckBarNo();
                 myWait.Dispose();
             }
@@ -781,7 +787,7 @@ namespace POS
             string strFileName, strShopID, strSql, xxx,dGoodsNum;
             POS.ReportClass.WaitFrm myWait;
             Class.Base myBase;
-            StreamReader objSr;
+            StreamReader objSr = null;
             string[] strLine;
             System.Data.DataSet myDs;
             System.Data.DataTable dtSource;
@@ -873,6 +879,8 @@ namespace POS
             }
             finally
             {
+                if (objSr != null)
+                    objSr.Dispose();
                 ShowCheckBarNo();
                 myWait.Dispose();
             }

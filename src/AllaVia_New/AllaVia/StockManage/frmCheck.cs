@@ -439,6 +439,7 @@ namespace POS
             if (!System.Convert.ToBoolean(row1["F_Flag"]))
             {
                 POS.Class.BaseClass.YcErrMsg("本单还未审核,请审核后再执行此操作！");
+                frmReCheck.Dispose();
                 return;
             }
 
@@ -708,6 +709,7 @@ namespace POS
                     POS.frmCheckNoData frm = new POS.frmCheckNoData();
                     frm.dsDataSoure = ds;
                     frm.ShowDialog();
+                    frm.Dispose();
                     return;
                 }
             }

@@ -883,6 +883,7 @@ namespace POS
 				this.label3.Text = "盘点日期";
 				this.simpleButton1.Text="开始盘点";
 				this.dtDate.DateTime= System.DateTime.Now;
+				sbSelect.Enabled = rgCheckState.SelectedIndex == 1;
 			}
 		}
 		#endregion
