@@ -1,6 +1,6 @@
 using System.IO;
-using System.Net;
 using System.Linq;
+using System.Net;
 using System.Text;
 using Check.Models;
 using Xunit;
