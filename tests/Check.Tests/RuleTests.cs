@@ -4,7 +4,7 @@ using static Check.Tests.Site;
 
 namespace Check.Tests
 {
-    // The rules the jobs rest on.
+    // The log-in and admin rules the pages rest on.
     public class RuleTests
     {
         [Theory]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>P1–P3: frmCheckInputList and frmCheckInput (shop 0001, storage 01, goods S001C1/S001C2 of the master data).</summary>
+    /// <summary>frmCheckInputList and frmCheckInput (shop 0001, storage 01, goods S001C1/S001C2 of the master data).</summary>
     public class CheckInputTests : IDisposable
     {
         private const string Clean = "delete from t_LockCheck; delete from t_LockBrand; delete from t_MonthCheck; insert ignore into t_UserRight values ('admin', 'FCheckDataDel');";

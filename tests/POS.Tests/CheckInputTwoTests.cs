@@ -10,7 +10,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>P4 frmCheckInputTwo: size matrix of styles P4款, P4裤 (sizes S, M, XL in AID order), shop 0001, storage 01. Test rows are keyed P4….</summary>
+    /// <summary>frmCheckInputTwo: size matrix of styles P4款, P4裤 (sizes S, M, XL in AID order), shop 0001, storage 01. Test rows are keyed P4….</summary>
     public class CheckInputTwoTests : IDisposable
     {
         public CheckInputTwoTests()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>P7 frmCheckPre: stock of shop 0001 by the ticked dimensions, size matrix, export. Test rows are keyed P7….</summary>
+    /// <summary>frmCheckPre: stock of shop 0001 by the ticked dimensions, size matrix, export. Test rows are keyed P7….</summary>
     public class CheckPreTests : IDisposable
     {
         private readonly Form frm;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>P5 frmCheck on storage 01 (book stock S001C1 S 5, M 8; S001C2 L 3; price 99).</summary>
+    /// <summary>frmCheck on storage 01 (book stock S001C1 S 5, M 8; S001C2 L 3; price 99).</summary>
     public class CheckTests : IDisposable
     {
         private const DialogResult OK = DialogResult.OK, Yes = DialogResult.Yes;

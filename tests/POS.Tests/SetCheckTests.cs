@@ -8,7 +8,7 @@ using Xunit;
 
 namespace POS.Tests
 {
-    /// <summary>P6 frmSetCheck: the main shop (0001) sets a stock-take on the branch's storage 0002/02. Test rows are keyed P6….</summary>
+    /// <summary>frmSetCheck: the main shop (0001) sets a stock-take on the branch's storage 0002/02. Test rows are keyed P6….</summary>
     public class SetCheckTests : IDisposable
     {
         private readonly Form frm;

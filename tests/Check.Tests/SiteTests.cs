@@ -8,11 +8,11 @@ using static Check.Tests.Site;
 
 namespace Check.Tests
 {
-    // One test per web job W1-W14 (JOBS.md), through the running site.
-    public class JobTests
+    // One test per page or action of the site, through the running site.
+    public class SiteTests
     {
         [Fact]
-        public void W1_HomeShowsJavaPhpAndJavaScript()
+        public void HomeShowsJavaPhpAndJavaScript()
         {
             string java = U("java"), php = U("php"), js = U("js");
             Seed(new Java { Name = java }, new PHP { Name = php }, new JavaScript { Name = js });
@@ -23,7 +23,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W2_SignupStoresTheRow()
+        public void SignupStoresTheRow()
         {
             string email = U("e") + "@x.example";
             AssertRedirect(new Site().Post("Signup/AfterSignup", "FName", "Ann", "Email", email, "Password", "pw"), "/Signup/Login");
@@ -32,7 +32,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W3_LoginOpensCoursesAndLogoutClosesThem()
+        public void LoginOpensCoursesAndLogoutClosesThem()
         {
             var site = LoggedIn(U("e") + "@x.example");
             site.Page("Home/Courses");
@@ -41,7 +41,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W4_CoursePagesListTheirEntries()
+        public void CoursePagesListTheirEntries()
         {
             string java = U("java"), php = U("php"), js = U("js");
             Seed(new Java { Name = java }, new PHP { Name = php }, new JavaScript { Name = js });
@@ -52,7 +52,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W5_IphoneAndAndroidPagesListTheirRows()
+        public void IphoneAndAndroidPagesListTheirRows()
         {
             string iphone = U("iphone"), android = U("android");
             Seed(new IPhone { Name = iphone }, new Android { Name = android });
@@ -64,7 +64,7 @@ namespace Check.Tests
         [InlineData("Services")]
         [InlineData("Company")]
         [InlineData("About")]
-        public void W6_StaticPages(string page)
+        public void StaticPages(string page)
         {
             Assert.Contains("<h2>" + page + "</h2>", new Site().Page("Home/" + page));
         }
@@ -73,7 +73,7 @@ namespace Check.Tests
         [InlineData("AddedPHPComment", "/Home/Courses")]
         [InlineData("AddedJavaComment", "/Home/CoursesJava")]
         [InlineData("AddedJavaScriptComment", "/Home/CoursesJS")]
-        public void W7_CommentShowsOnItsCoursePage(string action, string page)
+        public void CommentShowsOnItsCoursePage(string action, string page)
         {
             string comment = U("comment");
             var site = LoggedIn(U("e") + "@x.example");
@@ -82,7 +82,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W8_VideoDownloadGivesTheFileBytes()
+        public void VideoDownloadGivesTheFileBytes()
         {
             string video = "/Content/Video/" + U("v") + ".mp4", outside = Path.GetTempFileName();
             File.WriteAllBytes(Repo + "/src/Check" + video, Encoding.ASCII.GetBytes("video bytes"));
@@ -95,7 +95,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W9_AdminDashboardShowsSignupsAndComments()
+        public void AdminDashboardShowsSignupsAndComments()
         {
             string comment = U("comment");
             Seed(new Comment { Name = "Ann", Text = comment });
@@ -105,7 +105,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W10_CoursesAdmin()
+        public void CoursesAdmin()
         {
             string name = U("course"), other = U("course");
             var site = Admin();
@@ -122,7 +122,7 @@ namespace Check.Tests
         [InlineData("Java", "Javas", "JavaVideos")]
         [InlineData("JS", "JavaScripts", "JSVideos")]
         [InlineData("PHP", "PHPs", "PHPVideos")]
-        public void W11_VideoUploadAndDelete(string kind, string table, string page)
+        public void VideoUploadAndDelete(string kind, string table, string page)
         {
             string name = U("v") + ".mp4", video = "/Content/Video/" + name;
             var site = Admin();
@@ -138,7 +138,7 @@ namespace Check.Tests
         [Theory]
         [InlineData("Android", "Androids", "showAndroid1", "showAndroid1", "DeleteAndroid", "Description")]
         [InlineData("IPhone", "IPhones", "showIPhone1", "showIPhone1", "DeleteIphone", "Description")]
-        public void W12_AndroidAndIphoneAdmin(string kind, string table, string added, string show, string delete, string field)
+        public void AndroidAndIphoneAdmin(string kind, string table, string added, string show, string delete, string field)
         {
             AddListDelete(kind, table, added, show, delete, field);
         }
@@ -147,7 +147,7 @@ namespace Check.Tests
         [InlineData("Java", "Javas", "JavaAdded", "showJava1", "DeleteJava", "Comment")]
         [InlineData("PHP", "PHPs", "PHPAdded", "showPHP1", "DeletePHP", "Comment")]
         [InlineData("DotNet", "DotNets", "DotNetAdded", "showDotnet1", "DeleteDotnet", "Description")]
-        public void W13_JavaPhpDotNetAdmin(string kind, string table, string added, string show, string delete, string field)
+        public void JavaPhpDotNetAdmin(string kind, string table, string added, string show, string delete, string field)
         {
             AddListDelete(kind, table, added, show, delete, field);
         }
@@ -169,7 +169,7 @@ namespace Check.Tests
         }
 
         [Fact]
-        public void W14_WebRepository()
+        public void WebRepositoryAddsAndListsTheRows()
         {
             string dotnet = U("dotnet"), java = U("java"), php = U("php"), comment = U("comment");
             Seed(new DotNet { Name = dotnet }, new Java { Name = java }, new PHP { Name = php });
