@@ -475,7 +475,7 @@ namespace POS
         }
 
         protected override int SaveBill(){
-            if(((BaseEdit)this.lupStorage).EditValue.ToString().Length==0){
+            if(this.lupStorage.EditValue.ToString().Length==0){
                 POS.Class.BaseClass.YcMsg("仓库不能为空！");
                 lupStorage.Focus();
                 return -1;
@@ -511,14 +511,14 @@ namespace POS
                 }
             }
 
-            if(((TextEdit)this.txtBillID).Text.Length == 0){
+            if(this.txtBillID.Text.Length == 0){
                 POS.Class.SysClass sys = new POS.Class.SysClass();
-                ((TextEdit)this.txtBillID).Text = sys.GetMaxBill("PI");
+                this.txtBillID.Text = sys.GetMaxBill("PI");
                 binMaster.EndEdit();
             }
 
             Base a = new Base();
-            DataSet t = a.GetDs("select * from t_CheckInputDetail where F_BillNum = '"+SqlText(((TextEdit)this.txtBillID).Text)+"'");
+            DataSet t = a.GetDs("select * from t_CheckInputDetail where F_BillNum = '"+SqlText(this.txtBillID.Text)+"'");
             if(t == null) return -1;
             foreach(DataRow dd in t.Tables[0].Rows) dd.Delete();
 
@@ -549,7 +549,7 @@ namespace POS
 					
 					DataRow dn = t.Tables[0].NewRow();
 					dn["aid"]          = ua;
-					dn["F_BillNum"]    = ((TextEdit)this.txtBillID).Text;
+					dn["F_BillNum"]    = this.txtBillID.Text;
 					dn["F_GoodsNum"]   = dr["F_GoodsNum"];
 					dn["F_SizeNum"]    = td["F_SizeNum"];
 					dn["F_Qty"]        = dr["F"+k.ToString()];
@@ -581,7 +581,7 @@ namespace POS
 
         protected override int SetGoods(string sStyle)
         {
-            if(((BaseEdit)this.lupStorage).EditValue.ToString().Length==0)
+            if(this.lupStorage.EditValue.ToString().Length==0)
             {
                 POS.Class.BaseClass.YcMsg("请先选择仓库！");
                 DataRow dr = ((DataRowView)binSlaver.Current).Row;
@@ -598,9 +598,9 @@ namespace POS
             t.binSlaver	 = binSlaver;
             t.intFlag    = 4;
             t.bTwoFlag   = true;
-            t.sShopID    = ((BaseEdit)this.lupShop).EditValue.ToString();
-            t.sStorageID = ((BaseEdit)this.lupStorage).EditValue.ToString();
-            t.BindData(sStyle,((BaseEdit)this.lupShop).EditValue.ToString() == POS.Class.SysVar.GetMainShupNum());
+            t.sShopID    = this.lupShop.EditValue.ToString();
+            t.sStorageID = this.lupStorage.EditValue.ToString();
+            t.BindData(sStyle,this.lupShop.EditValue.ToString() == POS.Class.SysVar.GetMainShupNum());
             if(t.binSource.Count == 1)
             {
                 t.SetRow();
@@ -682,9 +682,9 @@ namespace POS
 
         private void lupShop_EditValueChanged(object sender, System.EventArgs e)
         {
-            if(((BaseEdit)this.lupShop).EditValue.ToString().Length == 0) return;
+            if(this.lupShop.EditValue.ToString().Length == 0) return;
             POS.Class.Base a = new POS.Class.Base();
-            DataSet t =a.GetDs("select F_StorageNum,F_StorageName from t_StorageName where F_ShopNum = '"+SqlText(((BaseEdit)this.lupShop).EditValue.ToString())+"' and F_Use=1");
+            DataSet t =a.GetDs("select F_StorageNum,F_StorageName from t_StorageName where F_ShopNum = '"+SqlText(this.lupShop.EditValue.ToString())+"' and F_Use=1");
             if(t == null) return;
             this.lupStorage.Properties.DataSource    = t.Tables[0].DefaultView;
 			this.lupStorage.Properties.ValueMember   = "F_StorageNum";
@@ -765,7 +765,7 @@ namespace POS
             {
                 if(this.txtBarCode.Text.Length == 0) return;
                 binMaster.EndEdit();
-                if(((BaseEdit)this.lupStorage).EditValue.ToString().Length==0)
+                if(this.lupStorage.EditValue.ToString().Length==0)
                 {
                     POS.Class.BaseClass.YcMsg("仓库不能为空！");
                     lupStorage.Focus();
@@ -773,7 +773,7 @@ namespace POS
                 }
 
                 BillClass bill = new BillClass();
-                DataRow dr = bill.GetGoodsEntry1(((DataView)this.binSlaver.DataSource).Table.DataSet,((BaseEdit)this.txtBarCode).EditValue.ToString(), ((BaseEdit)this.lupStorage).EditValue.ToString(), 1);
+                DataRow dr = bill.GetGoodsEntry1(((DataView)this.binSlaver.DataSource).Table.DataSet,this.txtBarCode.EditValue.ToString(), this.lupStorage.EditValue.ToString(), 1);
                 this.txtBarCode.Text = "";
                 if(dr != null) SetSize(dr);
             }

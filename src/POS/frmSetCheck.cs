@@ -609,7 +609,7 @@ namespace POS
 			lupShop.Properties.DataSource = MyDataSet.Tables[0].DefaultView;
 			lupShop.Properties.DisplayMember = "F_ShopName";
 			lupShop.Properties.ValueMember  = "F_ShopNum";
-			lupShop.EditValue = (object)SysVar.sShopID;
+			lupShop.EditValue = SysVar.sShopID;
 			dtDate.EditValue = System.DateTime.Now;
 			if(SysVar.IsMainShop())
 				lupShop.Enabled = true;
