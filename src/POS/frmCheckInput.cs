@@ -547,7 +547,7 @@ namespace POS
         ///导入盘点机数据
         private void ImportDataB()
         {
-            string strFileName, strShopID, strSql, dStorageNum, xxx, dGoodsNum, dSizeNum;
+            string strFileName, strShopID, strSql, dStorageNum, strText, dGoodsNum, dBarCode;
             decimal dQty = 0;
             binMaster.EndEdit();
             POS.ReportClass.WaitFrm myWait;
@@ -586,10 +586,10 @@ namespace POS
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)
                 {
-                    xxx = objSr.ReadLine();
-                    strLine = xxx.Split(',');
+                    strText = objSr.ReadLine();
+                    strLine = strText.Split(',');
                     dGoodsNum = strLine[0].ToString().Trim();
-                    dSizeNum = SqlValue(strLine[1].ToString().Trim());
+                    dBarCode = SqlValue(strLine[1].ToString().Trim());
                     dQty = Convert.ToDecimal(strLine[2].ToString().Trim());
                     if (strLine.Length == 4)
                     {
@@ -600,12 +600,12 @@ namespace POS
                         mm = s1.Substring(5, 2);
                         dd = s1.Substring(8, 2);
                         dt1 = System.DateTime.Parse(yy + "-" + mm + "-" + dd);
-                        myBase.ExecuteSQL("insert into t_CheckTmp(F_StorageNum,F_Entry,F_Num,F_Time) values('" + dStorageNum + "','" + dSizeNum + "'," + dQty.ToString() + ",'" + dt1.ToString() + "')");
+                        myBase.ExecuteSQL("insert into t_CheckTmp(F_StorageNum,F_Entry,F_Num,F_Time) values('" + dStorageNum + "','" + dBarCode + "'," + dQty.ToString() + ",'" + dt1.ToString() + "')");
 
                     }
                     else
                     {
-                        myBase.ExecuteSQL("insert into t_CheckTmp(F_StorageNum,F_Entry,F_Num) values('" + dStorageNum + "','" + dSizeNum + "'," + dQty.ToString() + ")");
+                        myBase.ExecuteSQL("insert into t_CheckTmp(F_StorageNum,F_Entry,F_Num) values('" + dStorageNum + "','" + dBarCode + "'," + dQty.ToString() + ")");
                     }
                 }
                 strShopID = SqlValue(lupShop.EditValue.ToString());
@@ -674,7 +674,7 @@ namespace POS
 
         private void ImportDataD()
         {
-            string strFileName, strShopID, strSql, xxx,dGoodsNum;
+            string strFileName, strShopID, strSql, strText,dBarCode;
             decimal dQty = 0;
             binMaster.EndEdit();
             POS.ReportClass.WaitFrm myWait;
@@ -710,11 +710,11 @@ namespace POS
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)
                 {
-                    xxx = objSr.ReadLine();
-                    strLine = xxx.Split(',');
-                    dGoodsNum = SqlValue(strLine[0].ToString().Trim());
+                    strText = objSr.ReadLine();
+                    strLine = strText.Split(',');
+                    dBarCode = SqlValue(strLine[0].ToString().Trim());
                     dQty = Convert.ToDecimal(strLine[1].ToString().Trim());
-                    myBase.ExecuteSQL("insert into t_CheckTmp(F_Entry,F_Num) values('" + dGoodsNum + "'," + dQty.ToString() + ")");
+                    myBase.ExecuteSQL("insert into t_CheckTmp(F_Entry,F_Num) values('" + dBarCode + "'," + dQty.ToString() + ")");
                 }
                 strShopID = SqlValue(lupShop.EditValue.ToString());
                 if (!checkBox1.Checked)
@@ -784,7 +784,7 @@ namespace POS
         private void ImportDataE()
         {
             binMaster.EndEdit();
-            string strFileName, strShopID, strSql, xxx,dGoodsNum;
+            string strFileName, strShopID, strSql, strText,dBarCode;
             POS.ReportClass.WaitFrm myWait;
             Class.Base myBase;
             StreamReader objSr = null;
@@ -818,10 +818,10 @@ namespace POS
                 objSr = File.OpenText(strFileName);
                 while (!objSr.EndOfStream)
                 {
-                    xxx = objSr.ReadLine();
-                    strLine = xxx.Split(',');
-                    dGoodsNum = SqlValue(strLine[0].ToString().Trim());
-                    myBase.ExecuteSQL("insert into t_CheckTmp(F_Entry,F_Num) values('" + dGoodsNum + "',1)");
+                    strText = objSr.ReadLine();
+                    strLine = strText.Split(',');
+                    dBarCode = SqlValue(strLine[0].ToString().Trim());
+                    myBase.ExecuteSQL("insert into t_CheckTmp(F_Entry,F_Num) values('" + dBarCode + "',1)");
                 }
                 strShopID = SqlValue(lupShop.EditValue.ToString());
                 if (!checkBox1.Checked)
