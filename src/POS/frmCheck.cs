@@ -887,9 +887,9 @@ namespace POS
                 }
 #endregion
                 Base clsBase = new Base();
-                DataSet dsMaster = clsBase.GetDs("select * from t_CheckDetail where F_BillNum = '" + SqlText(txtBillID.Text) + "'");
+                DataSet dsSlaver = clsBase.GetDs("select * from t_CheckDetail where F_BillNum = '" + SqlText(txtBillID.Text) + "'");
 
-                foreach (DataRow row in dsMaster.Tables[0].Rows)
+                foreach (DataRow row in dsSlaver.Tables[0].Rows)
                 {
                     row.Delete();
                 }
@@ -906,7 +906,7 @@ namespace POS
 
                 foreach (DataRow row in dtSlaver.Rows)
                 {
-                    DataRow row1 = dsMaster.Tables[0].NewRow();
+                    DataRow row1 = dsSlaver.Tables[0].NewRow();
                     row1["F_BillNum"] = txtBillID.Text;
                     row1["F_GoodsNum"] = row["F_GoodsNum"];
                     row1["F_SizeNum"] = row["F_SizeNum"];
@@ -914,13 +914,13 @@ namespace POS
                     row1["F_CheckQty"] = row["F_CheckQty"];
                     row1["F_OddQty"] = row["F_OddQty"];
                     row1["F_Remark"] = row["F_Remark"];
-                    dsMaster.Tables[0].Rows.Add(row1);
+                    dsSlaver.Tables[0].Rows.Add(row1);
                 }
              
 
                 DataSet[] dsArr = new DataSet[2];
                 dsArr[0] = ((DataView)binMaster.DataSource).Table.DataSet;
-                dsArr[1] = dsMaster;
+                dsArr[1] = dsSlaver;
                 String[] sSql = new String[2];
                 sSql[0] = "select * from t_Check where F_BillNum = '" + txtBillID + "'";
                 sSql[1] = "select * from t_CheckDetail where F_BillNum = ''";

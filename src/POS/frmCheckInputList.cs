@@ -211,10 +211,10 @@ namespace POS
 		{
 			if (e.KeyCode == Keys.F1)
 			{
-				frmHelpMe closeerrorwindow = new frmHelpMe();
-				closeerrorwindow.strName = this.Name;
-				closeerrorwindow.ShowDialog();
-				closeerrorwindow.Dispose();
+				frmHelpMe li_Frm = new frmHelpMe();
+				li_Frm.strName = this.Name;
+				li_Frm.ShowDialog();
+				li_Frm.Dispose();
 			}
 		}
 	}

@@ -384,8 +384,8 @@ namespace POS
                 ckColor.Enabled = false;
 
                 string sql = "sp_TwoStore '" + SqlText(lupShop.EditValue) + "'";
-                Base sysLogin = new Base();
-                DataSet ds = sysLogin.GetDs(sql);
+                Base b1 = new Base();
+                DataSet ds = b1.GetDs(sql);
                 this.gvQuery.Columns.Clear();
                 gcQuery.DataSource = ds.Tables[0].DefaultView;
                 DisColumn();
